@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class ButtonShineAnimation : MonoBehaviour
+{
+	Shader shaderBefore;
+	float currentTime;
+	Material mat;
+	Material matBefore;
+	bool endNextFrame = false;
+	
+
+	public SpriteRenderer display;
+	float animTime = 0.5f;
+	
+	public void Shine()
+	{
+		if(!gameObject.activeInHierarchy) return;
+		matBefore = display.sharedMaterial;
+		
+		mat = new Material(ProjectMaterials.spriteShine);
+		display.material = mat;
+		
+		mat.SetFloat("_Progress", 1.4f);
+		currentTime = 0;
+		
+		endNextFrame = false;
+		
+		this.enabled = true;
+	}
+	
+	void Update()
+	{
+		if(!endNextFrame)
+		{
+			currentTime += Time.deltaTime;
+			if(currentTime > animTime)
+			{
+				endNextFrame = true;
+				currentTime = animTime;
+			}
+			
+			float current = 1.8f - (currentTime/animTime) * 1.8f - 0.4f;
+			mat.SetFloat("_Progress", current);
+		}
+		else
+		{
+			this.Finished();
+		}
+	}
+	
+	void Finished()
+	{
+		this.enabled = false;
+		
+		display.material = matBefore;
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class LoadingBar : MonoBehaviour
+{
+	public Transform tf;
+	Material	barMaterial;
+	Vector2		currentTextureScale;
+	Vector3		initialScale;
+	
+	public void Init()
+	{
+		barMaterial = tf.renderer.material;
+		currentTextureScale = barMaterial.mainTextureScale;
+		initialScale = tf.localScale;
+	}
+	
+	public void SetProgress(float progress)
+	{
+		progress = Mathf.Clamp01(progress);
+		
+		tf.localScale = new Vector3(initialScale.x * progress, initialScale.y, initialScale.z);
+		
+		currentTextureScale.x = progress;
+		
+		barMaterial.mainTextureScale = currentTextureScale;
+	}
+}
