@@ -131,22 +131,22 @@ public class AICar : MonoBehaviour
 
         // Nitro then cycles on its own: a burst of 2 * aiNitroFactor seconds, then 8 to 15 seconds
         // off. With a zero nitro factor the burst ends at once.
-        Invoke(StartNitro, UnityEngine.Random.Range(2.0f, 10.0f));
+        this.Invoke(StartNitro, UnityEngine.Random.Range(2.0f, 10.0f));
         // A new lane is picked every 3 seconds; the first call at time 0 takes the racer's initial
         // lane.
-        InvokeRepeating(ChangeLane, 0f, 3f);
+        this.InvokeRepeating(ChangeLane, 0f, 3f);
     }
 
     private void StartNitro()
     {
         nitro = true;
-        Invoke(EndNitro, 2.0f * aiNitroFactor);
+        this.Invoke(EndNitro, 2.0f * aiNitroFactor);
     }
 
     private void EndNitro()
     {
         nitro = false;
-        Invoke(StartNitro, UnityEngine.Random.Range(8.0f, 15.0f));
+        this.Invoke(StartNitro, UnityEngine.Random.Range(8.0f, 15.0f));
     }
 
     public void SetBaseSkill(float baseSkill)

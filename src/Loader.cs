@@ -108,7 +108,7 @@ public class Loader : MonoBehaviour, IEscapeBackable
 
         yield return null;
 
-        StartCoroutine(Load);
+        StartCoroutine(Load());
     }
     
     IEnumerator Load()

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using EventExtensions;
 
 public static class Options {
     #region Constants

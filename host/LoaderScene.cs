@@ -1,0 +1,6 @@
+public static class LoaderScene
+{
+	public static void Register()
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public static class TrackScene
+{
+	public static void Register()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+public static class ArrayExtensions
+{
+	public static T GetRandom<T>(this T[] array)
+	{
+		return array[UnityEngine.Random.Range(0, array.Length)];
+	}
+}

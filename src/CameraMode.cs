@@ -1,0 +1,5 @@
+public enum CameraMode
+{
+	Normal = 0,
+	FPP = 1
+}

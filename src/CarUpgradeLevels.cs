@@ -1,0 +1,14 @@
+// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CarUpgradeLevels
+{
+    public int hp;
+    public int speed;
+    public int accel;
+    public int nitroPower;
+    public int nitroTanks;
+}

@@ -1,0 +1,11 @@
+// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GenericCamera : MonoBehaviour, ICamera
+{
+    public float fieldOfView { get; set; }
+    public bool camEnabled { get; set; }
+}

@@ -1,0 +1,13 @@
+// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GyroControl
+{
+    public static GyroControl Instance { get; }
+    public float currentInput;
+    public float rawX;
+    public void StartGyro() { throw new System.NotImplementedException(); }
+}

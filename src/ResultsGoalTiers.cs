@@ -1,0 +1,10 @@
+// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ResultsGoalTiers
+{
+    public void Show(string gold, string silver, string bronze) { throw new System.NotImplementedException(); }
+}

@@ -1,0 +1,17 @@
+// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ShopPurchasedWindow
+{
+    public bool IsActive() { throw new System.NotImplementedException(); }
+    public void Show(CurrencyType currencyType, int amount, string itemName) { throw new System.NotImplementedException(); }
+    public void Hide() { throw new System.NotImplementedException(); }
+    public enum CurrencyType
+    {
+        SoftCurrency,
+        HardCurrency,
+    }
+}

@@ -1,0 +1,13 @@
+// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class VerticalScrollList
+{
+    public void Init() { throw new System.NotImplementedException(); }
+    public void AddElement(Transform element, float height) { throw new System.NotImplementedException(); }
+    public void RefreshEnd() { throw new System.NotImplementedException(); }
+    public void Clear() { throw new System.NotImplementedException(); }
+}

@@ -1,0 +1,15 @@
+// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Unibill
+{
+    public class PurchasableItem
+    {
+        public string Id { get; }
+        public string localizedPriceString { get; }
+    }
+}

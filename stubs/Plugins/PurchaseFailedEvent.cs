@@ -1,0 +1,14 @@
+// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Unibill
+{
+    public class PurchaseFailedEvent
+    {
+        public PurchasableItem PurchasedItem { get; }
+    }
+}
