@@ -1,7 +1,3 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class Achievement : MonoBehaviour
@@ -10,7 +6,36 @@ public class Achievement : MonoBehaviour
     public int order;
     public string title;
     public string description;
-    public Reward reward;
+    public Reward reward = new Reward(0, 0, 0);
     public bool completed;
     public bool rewardClaimed;
+
+    string SaveKey { get { return "Achievement" + id; } }
+
+    /// <summary>
+    /// Pays the reward of a completed achievement, once.
+    /// </summary>
+    public void Claim()
+    {
+        if (completed && !rewardClaimed)
+        {
+            rewardClaimed = true;
+            Save();
+            PlayerData.AddReward(reward);
+            AchievementManager.NotifyClaimed();
+        }
+    }
+
+    public void Save()
+    {
+        PlayerPrefs.SetInt(SaveKey + "Completed", completed ? 1 : 0);
+        PlayerPrefs.SetInt(SaveKey + "Claimed", rewardClaimed ? 1 : 0);
+        PlayerPrefs.Save();
+    }
+
+    public void Load()
+    {
+        completed = PlayerPrefs.GetInt(SaveKey + "Completed", 0) == 1;
+        rewardClaimed = PlayerPrefs.GetInt(SaveKey + "Claimed", 0) == 1;
+    }
 }

@@ -1,9 +1,12 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 public enum AchievementID
 {
+    FirstGold,
+    Tier1Gold,
+    Tier2Gold,
+    Tier3Gold,
+    Tier4Gold,
+    AllGold,
+    NoDamage1,
+    NoDamage5,
+    NoDamage10,
 }

@@ -1,9 +1,9 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
+/// <summary>
+/// Upgrade level of each stat of an AI car.
+/// </summary>
+[Serializable]
 public class CarUpgradeLevels
 {
     public int hp;

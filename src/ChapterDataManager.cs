@@ -1,12 +1,12 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class ChapterDataManager
+public class ChapterDataManager : MonoBehaviour
 {
-    public ChapterData Default { get; }
-    public int Count { get; }
-    public ChapterData this[int index] { get { throw new System.NotImplementedException(); } }
+    public ChapterData[] chapters;
+
+    public ChapterData Default { get { return chapters[0]; } }
+
+    public int Count { get { return chapters.Length; } }
+
+    public ChapterData this[int index] { get { return chapters[index]; } }
 }

@@ -1,13 +1,22 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class Device
 {
-    public static bool CanTilt() { throw new System.NotImplementedException(); }
-    public static bool IsConnected() { throw new System.NotImplementedException(); }
-    public static float ScreenAspectRaw { get; }
-    public static float UIRange { get; }
+    public static bool CanTilt()
+    {
+        return SystemInfo.supportsAccelerometer;
+    }
+
+    public static bool IsConnected()
+    {
+        return Application.internetReachability != NetworkReachability.NotReachable;
+    }
+
+    public static float ScreenAspectRaw { get { return (float)Screen.width / Screen.height; } }
+
+    /// <summary>
+    /// Half the width of the UI in world units: the UI camera shows one unit above and below the
+    /// centre.
+    /// </summary>
+    public static float UIRange { get { return ScreenAspectRaw; } }
 }

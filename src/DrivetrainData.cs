@@ -1,16 +1,13 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
+[Serializable]
 public class DrivetrainData
 {
-    public FloatDataProperty maxSpeed;
-    public FloatDataProperty accelTime;
-    public FloatDataProperty revPower;
-    public FloatDataProperty brakePower;
-    public FloatDataProperty steeringAngle;
+    public FloatDataProperty maxSpeed = new FloatDataProperty();
+    public FloatDataProperty accelTime = new FloatDataProperty();
+    public FloatDataProperty revPower = new FloatDataProperty();
+    public FloatDataProperty brakePower = new FloatDataProperty();
+    public FloatDataProperty steeringAngle = new FloatDataProperty();
     public float driftThreshold;
     public float driftMaxSteerFactor;
     public float driftSpeedReductionFactor;

@@ -1,10 +1,17 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
+/// <summary>
+/// Per fuel level: seconds to refill one unit of fuel, and the price to fill up instead of waiting.
+/// </summary>
+[Serializable]
 public class ExtraFuelData
 {
-    public ExtraFuelData(int refillSeconds, Price skipRefillPrice) { }
+    public int refillSeconds;
+    public Price skipRefillPrice;
+
+    public ExtraFuelData(int refillSeconds, Price skipRefillPrice)
+    {
+        this.refillSeconds = refillSeconds;
+        this.skipRefillPrice = skipRefillPrice;
+    }
 }

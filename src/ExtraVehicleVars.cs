@@ -1,17 +1,19 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
+/// <summary>
+/// Body tilt, wheel and camera motion settings of one car.
+/// </summary>
+[Serializable]
 public class ExtraVehicleVars
 {
     public float bodyTiltAngleMax;
     public float bodyTiltTime;
     public float wheelRotationMax;
     public float wheelRotationMaxTime;
-    public CameraVars fppCameraVars;
-    public CameraVars tppCameraVars;
+    public CameraVars fppCameraVars = new CameraVars();
+    public CameraVars tppCameraVars = new CameraVars();
+
+    [Serializable]
     public class CameraVars
     {
         public float rotationTime;

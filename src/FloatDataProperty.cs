@@ -1,11 +1,21 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
+[Serializable]
 public class FloatDataProperty : DataProperty
 {
-    public float[] levelValues;
-    public void SetupLevel(int level, Price upgradePrice, float value, int upgradeSeconds, Price skipPrice, int powerGain) { throw new System.NotImplementedException(); }
+    public float[] levelValues = new float[1];
+
+    public override int LevelCount { get { return levelValues.Length; } }
+
+    protected override float ValueAt(int index)
+    {
+        return levelValues[index];
+    }
+
+    public void SetupLevel(int level, Price upgradePrice, float value, int upgradeSeconds, Price skipPrice, int powerGain)
+    {
+        Grow(ref levelValues, level);
+        levelValues[level] = value;
+        SetupCommon(level, upgradePrice, upgradeSeconds, skipPrice, powerGain);
+    }
 }

@@ -1,9 +1,9 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
+/// <summary>
+/// How much of one kind of bonus (gold, XP, nitro, fuel) can be picked up on a map.
+/// </summary>
+[Serializable]
 public class MapBonus
 {
     public int amount;

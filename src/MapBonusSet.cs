@@ -1,13 +1,10 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
+[Serializable]
 public class MapBonusSet
 {
-    public MapBonus goldBonus;
-    public MapBonus expBonus;
-    public MapBonus nitroBonus;
-    public MapBonus repairBonus;
+    public MapBonus goldBonus = new MapBonus();
+    public MapBonus expBonus = new MapBonus();
+    public MapBonus nitroBonus = new MapBonus();
+    public MapBonus repairBonus = new MapBonus();
 }

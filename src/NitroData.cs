@@ -1,11 +1,8 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
+[Serializable]
 public class NitroData
 {
-    public FloatDataProperty maxSpeed;
-    public IntDataProperty tanks;
+    public FloatDataProperty maxSpeed = new FloatDataProperty();
+    public IntDataProperty tanks = new IntDataProperty();
 }

@@ -1,18 +1,32 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
+/// <summary>
+/// A cost in gold (soft currency) and VIP (hard currency); both zero means free.
+/// </summary>
+[Serializable]
 public class Price
 {
+    public int gold;
+    public int vip;
+
     public Price() { }
-    public Price(int gold, int vip) { }
-    public static Price WithVip(int vip) { throw new System.NotImplementedException(); }
-    public int Gold { get; }
-    public int Vip { get; }
-    public bool HasGoldPrice() { throw new System.NotImplementedException(); }
-    public bool HasVipPrice() { throw new System.NotImplementedException(); }
-    public bool HasBothPrices() { throw new System.NotImplementedException(); }
-    public bool HasNoPrices() { throw new System.NotImplementedException(); }
+
+    public Price(int gold, int vip)
+    {
+        this.gold = gold;
+        this.vip = vip;
+    }
+
+    public static Price WithVip(int vip)
+    {
+        return new Price(0, vip);
+    }
+
+    public int Gold { get { return gold; } }
+    public int Vip { get { return vip; } }
+
+    public bool HasGoldPrice() { return gold > 0; }
+    public bool HasVipPrice() { return vip > 0; }
+    public bool HasBothPrices() { return HasGoldPrice() && HasVipPrice(); }
+    public bool HasNoPrices() { return !HasGoldPrice() && !HasVipPrice(); }
 }

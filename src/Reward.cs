@@ -1,14 +1,25 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 
+[Serializable]
 public class Reward
 {
-    public Reward(int gold, int vip, int exp) { }
-    public int Gold { get; }
-    public int Vip { get; }
-    public int Exp { get; }
-    public bool IsEmpty() { throw new System.NotImplementedException(); }
+    public int gold;
+    public int vip;
+    public int exp;
+
+    public Reward(int gold, int vip, int exp)
+    {
+        this.gold = gold;
+        this.vip = vip;
+        this.exp = exp;
+    }
+
+    public int Gold { get { return gold; } }
+    public int Vip { get { return vip; } }
+    public int Exp { get { return exp; } }
+
+    public bool IsEmpty()
+    {
+        return gold == 0 && vip == 0 && exp == 0;
+    }
 }

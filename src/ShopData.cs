@@ -1,9 +1,3 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 public class ShopData
 {
     public string id;
@@ -17,5 +11,12 @@ public class ShopData
     public int picIndex;
     public string displayName;
     public bool isBestWhenNotEnoughCurrency;
-    public bool IsSoftCurrency() { throw new System.NotImplementedException(); }
+
+    /// <summary>
+    /// Gold packs give soft currency; the rest give VIP.
+    /// </summary>
+    public bool IsSoftCurrency()
+    {
+        return softReward > 0;
+    }
 }

@@ -1,14 +1,32 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class ShopDataManager : MonoBehaviour
 {
     public ShopData[] shopItems;
-    public ShopData GetData(string id) { throw new System.NotImplementedException(); }
-    public ShopData GetBestDataWhenInsufficientResources(CurrencyType currencyType) { throw new System.NotImplementedException(); }
-    public void SetCurrentPlatformIAPs(IAPDefinition[] iaps) { throw new System.NotImplementedException(); }
-    public IAPDefinition[] GetCurrentPlatformIAPs() { throw new System.NotImplementedException(); }
+    IAPDefinition[] iaps = new IAPDefinition[0];
+
+    public ShopData GetData(string id)
+    {
+        return Array.Find(shopItems, s => s.id == id);
+    }
+
+    /// <summary>
+    /// The item flagged as best to offer when the player lacks this currency.
+    /// </summary>
+    public ShopData GetBestDataWhenInsufficientResources(CurrencyType currencyType)
+    {
+        bool soft = currencyType == CurrencyType.SoftCurrency;
+        return Array.Find(shopItems, s => s.isBestWhenNotEnoughCurrency && s.IsSoftCurrency() == soft);
+    }
+
+    public void SetCurrentPlatformIAPs(IAPDefinition[] iaps)
+    {
+        this.iaps = iaps;
+    }
+
+    public IAPDefinition[] GetCurrentPlatformIAPs()
+    {
+        return iaps;
+    }
 }
