@@ -1,0 +1,22 @@
+// Stand-in for UnityEngine's inspector attributes: SerializeField, Header, Space.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public class HeaderAttribute : Attribute
+	{
+		public readonly string header;
+		public HeaderAttribute(string header) { this.header = header; }
+	}
+
+	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+	public class SpaceAttribute : Attribute
+	{
+		public readonly float height;
+		public SpaceAttribute(float height) { this.height = height; }
+	}
+}

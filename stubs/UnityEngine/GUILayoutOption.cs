@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.GUILayoutOption: a layout hint, ignored.
+namespace UnityEngine
+{
+	public sealed class GUILayoutOption { }
+}
