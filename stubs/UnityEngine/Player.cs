@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 
 namespace UnityEngine
 {
@@ -408,13 +409,20 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!f.IsLiteral && !f.IsInitOnly)
 						f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+				if (t.TypeInitializer == null)
+					continue;
+				// Reflection will not run a type initializer twice; a call from emitted code does.
+				DynamicMethod rerun = new DynamicMethod("cctor", typeof(void), Type.EmptyTypes, t.Module, true);
+				ILGenerator il = rerun.GetILGenerator();
+				il.Emit(OpCodes.Call, t.TypeInitializer);
+				il.Emit(OpCodes.Ret);
 				try
 				{
-					t.TypeInitializer?.Invoke(null, null);
+					((Action)rerun.CreateDelegate(typeof(Action)))();
 				}
-				catch (TargetInvocationException e)
+				catch (Exception e)
 				{
-					Report(e.InnerException);
+					Report(e);
 				}
 			}
 		}

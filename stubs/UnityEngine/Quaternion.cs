@@ -121,7 +121,8 @@ namespace UnityEngine
 
 		public static float Angle(Quaternion a, Quaternion b)
 		{
-			return Mathf.Acos(Mathf.Min(Mathf.Abs(Dot(a, b)), 1f)) * 2f * Mathf.Rad2Deg;
+			float d = Mathf.Abs(Dot(a, b));
+			return d > 0.999999f ? 0f : Mathf.Acos(Mathf.Min(d, 1f)) * 2f * Mathf.Rad2Deg;
 		}
 
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }

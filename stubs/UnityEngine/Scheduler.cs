@@ -115,6 +115,10 @@ namespace UnityEngine
 				return;
 			}
 			c.done = true;
+			// Whoever waits on this coroutine goes on at once, as in Unity.
+			foreach (Coroutine waiting in coroutines.ToArray())
+				if (waiting.waitFor == c && !waiting.done && waiting.owner)
+					Step(waiting);
 		}
 
 		static bool Ready(Coroutine c)
