@@ -118,7 +118,8 @@ namespace UnityEngine
 				}
 				return copy;
 			}
-			if (type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type) && (type.IsValueType || !type.IsGenericType))
+			if (type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type) && !type.IsGenericType
+				&& !(type.Namespace ?? "").StartsWith("System"))
 			{
 				object copy = RuntimeHelpers.GetUninitializedObject(value.GetType());
 				ConstructorInfo ctor = value.GetType().GetConstructor(Fields & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);

@@ -121,7 +121,14 @@ namespace UnityEngine
 			string name = pendingScene;
 			pendingScene = null;
 			pendingOp = null;
-			DoLoad(name);
+			try
+			{
+				DoLoad(name);
+			}
+			catch (Exception e)
+			{
+				Report(e);
+			}
 			if (op != null)
 			{
 				op.progress = 1f;

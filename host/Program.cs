@@ -1,0 +1,96 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The start of the game: plays Unity's part, then takes commands from standard input, one a line.
+/// </summary>
+public static class Program
+{
+	public static void Main(string[] args)
+	{
+		Player.prefsPath = "player.prefs";
+		for (int i = 0; i + 1 < args.Length; i++)
+			if (args[i] == "--prefs")
+				Player.prefsPath = args[++i];
+		Do(() =>
+		{
+			HostScenes.Register();
+			Player.LoadScene("Loader");
+			Player.Run(3f);
+		});
+		string line;
+		while (!Player.quitRequested && (line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+				continue;
+			int space = line.IndexOf(' ');
+			string command = space < 0 ? line : line.Substring(0, space);
+			string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
+			if (command == "quit")
+				break;
+			if (command == "screen")
+			{
+				foreach (string text in Player.Screen())
+					Console.WriteLine(text);
+				Console.WriteLine("--");
+				continue;
+			}
+			Do(() => Command(command, arg, line));
+			Do(() => Player.Run(0.1f));
+		}
+		Do(() =>
+		{
+			Player.SendApplicationQuit();
+			PlayerPrefs.Save();
+		});
+	}
+
+	static void Command(string command, string arg, string line)
+	{
+		float number;
+		KeyCode key;
+		switch (command)
+		{
+			case "tap":
+			case "hold":
+			case "release":
+				bool found = command == "tap" ? Player.Tap(arg) : command == "hold" ? Player.Hold(arg) : Player.Release(arg);
+				if (!found)
+					Console.WriteLine("nothing named " + arg);
+				return;
+			case "tilt" when float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number):
+				Player.Tilt(number);
+				return;
+			case "wait" when float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number):
+				Player.Run(number);
+				return;
+			case "key" when Enum.TryParse(arg, true, out key):
+				Player.Key(key);
+				return;
+			default:
+				Console.WriteLine("unknown command: " + line);
+				return;
+		}
+	}
+
+	// Runs a step of the game; whatever the game threw is printed and the game goes on.
+	static void Do(Action step)
+	{
+		try
+		{
+			step();
+		}
+		catch (Exception e)
+		{
+			MethodBase where = new StackTrace(e, false).GetFrame(0)?.GetMethod();
+			Player.errors.Add(e.GetType().Name + ": " + e.Message + " at " + where?.DeclaringType?.Name + "." + where?.Name);
+		}
+		foreach (string error in Player.errors)
+			Console.WriteLine("error: " + error);
+		Player.errors.Clear();
+	}
+}
