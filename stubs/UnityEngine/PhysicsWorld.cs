@@ -64,6 +64,10 @@ namespace UnityEngine
 		static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 		static Dictionary<(Collider, Collider), Contact> contacts = new Dictionary<(Collider, Collider), Contact>();
 		static Dictionary<(Collider, Collider), Contact> triggers = new Dictionary<(Collider, Collider), Contact>();
+		// Shapes for rays, built again each physics step or frame; those on a body are refreshed per ray.
+		static List<Shape> rayShapes = new List<Shape>();
+		static (int, int, int) rayStamp;
+		static int steps;
 
 		static bool Live(Collider c)
 		{
@@ -86,6 +90,7 @@ namespace UnityEngine
 
 		internal static void Step(float dt)
 		{
+			steps++;
 			List<Shape> shapes = new List<Shape>();
 			Dictionary<Rigidbody, List<Shape>> bodies = new Dictionary<Rigidbody, List<Shape>>();
 			foreach (Collider c in colliders.ToArray())
@@ -212,14 +217,14 @@ namespace UnityEngine
 			if (!self)
 				return;
 			Rigidbody mine = self.attachedRigidbody;
+			// An exit carries the last contact too, as Unity 4 gives it.
 			Collision collision = new Collision
 			{
 				rigidbody = other ? other.attachedRigidbody : null,
 				collider = other,
-				relativeVelocity = relativeVelocity
+				relativeVelocity = relativeVelocity,
+				contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } }
 			};
-			if (message != "OnCollisionExit")
-				collision.contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } };
 			Deliver(self, mine, message, collision);
 		}
 
@@ -352,14 +357,29 @@ namespace UnityEngine
 			if (dir == Vector3.zero)
 				return false;
 			bool found = false;
-			foreach (Collider c in colliders.ToArray())
+			if (rayStamp != (Time.frameCount, steps, colliders.Count))
 			{
-				if (!Live(c) || c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0)
+				rayStamp = (Time.frameCount, steps, colliders.Count);
+				rayShapes.Clear();
+				foreach (Collider c in colliders)
+					if (Live(c) && !c.isTrigger)
+					{
+						Shape s = new Shape { collider = c, body = c.attachedRigidbody };
+						s.Refresh();
+						rayShapes.Add(s);
+					}
+			}
+			foreach (Shape s in rayShapes)
+			{
+				Collider c = s.collider;
+				if (!Live(c) || (layerMask & (1 << c.gameObject.layer)) == 0 || exclude != null && s.body == exclude)
 					continue;
-				if (exclude != null && c.attachedRigidbody == exclude)
+				if (s.body != null)
+					s.Refresh();
+				Vector3 rel = s.center - origin;
+				float along = Vector3.Dot(rel, dir);
+				if (along < -s.radius || along > maxDistance + s.radius || (rel - dir * along).sqrMagnitude > s.radius * s.radius)
 					continue;
-				Shape s = new Shape { collider = c };
-				s.Refresh();
 				if (Ray(s, origin, dir, out float t, out Vector3 normal) && t <= maxDistance && (!found || t < hit.distance))
 				{
 					found = true;
@@ -430,6 +450,7 @@ namespace UnityEngine
 		internal static void Clear()
 		{
 			colliders.Clear();
+			rayShapes.Clear();
 			ignored.Clear();
 			contacts.Clear();
 			triggers.Clear();
