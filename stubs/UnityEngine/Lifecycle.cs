@@ -131,16 +131,15 @@ namespace UnityEngine
 		static void Activate(GameObject go)
 		{
 			foreach (Component c in go.components.ToArray())
-			{
-				if (!go.activeInHierarchy)
-					return;
-				if (!c.awoken)
-					Awaken(c);
-				else if (c is Behaviour b && b.isEnabled)
-					SetLive(b, true);
-			}
+				if (go.activeInHierarchy)
+				{
+					if (!c.awoken)
+						Awaken(c);
+					else if (c is Behaviour b && b.isEnabled)
+						SetLive(b, true);
+				}
 			foreach (Transform child in go.transform.children.ToArray())
-				if (child.go.activeSelfFlag)
+				if (child.go.activeInHierarchy)
 					Activate(child.go);
 		}
 
