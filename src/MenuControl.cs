@@ -32,4 +32,5 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
     public void ChooseNextOwnedCar() { throw new System.NotImplementedException(); }
     public void ChoosePreviousOwnedCar() { throw new System.NotImplementedException(); }
     public void LeftResults() { throw new System.NotImplementedException(); }
+    public void EscapeButtonAction() { throw new System.NotImplementedException(); }
 }
