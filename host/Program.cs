@@ -68,6 +68,12 @@ public static class Program
 			case "wait" when float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number):
 				Player.Run(number);
 				return;
+			case "pause":
+			case "resume":
+				// The app goes to the background or comes back, as a phone's home button does.
+				Player.SendApplicationFocus(command == "resume");
+				Player.SendApplicationPause(command == "pause");
+				return;
 			case "key" when Enum.TryParse(arg, true, out key):
 				Player.Key(key);
 				return;
