@@ -68,7 +68,7 @@ public class DataManager : MonoBehaviour
         startVip = player.GetProperty("vip").GetInt32();
         levelXp = Array.ConvertAll(Strings(player, "levelXp"), s => s.ToInt());
 
-        carDataManager = Child<CarDataManager>("Cars", transform);
+        carDataManager = Child<CarDataManager>("CarDataManager", transform);
         List<CarData> cars = new List<CarData>();
         foreach (JsonElement c in root.GetProperty("cars").EnumerateArray())
         {
@@ -84,7 +84,7 @@ public class DataManager : MonoBehaviour
         }
         carDataManager.datas = cars.ToArray();
 
-        chapterDataManager = Child<ChapterDataManager>("Chapters", transform);
+        chapterDataManager = Child<ChapterDataManager>("ChapterDataManager", transform);
         JsonElement chapterJson = root.GetProperty("chapter");
         ChapterData chapter = Child<ChapterData>(Str(chapterJson, "name"), chapterDataManager.transform);
         chapterDataManager.chapters = new ChapterData[] { chapter };
@@ -114,7 +114,7 @@ public class DataManager : MonoBehaviour
         }
         chapter.gameModes = modes.ToArray();
 
-        achievementManager = Child<AchievementManager>("Achievements", transform);
+        achievementManager = Child<AchievementManager>("AchievementManager", transform);
         List<Achievement> achievements = new List<Achievement>();
         foreach (JsonElement a in root.GetProperty("achievements").EnumerateArray())
         {
@@ -126,7 +126,7 @@ public class DataManager : MonoBehaviour
         }
         achievementManager.achievements = achievements.ToArray();
 
-        promoPackManager = Child<PromoPackManager>("PromoPacks", transform);
+        promoPackManager = Child<PromoPackManager>("PromoPackManager", transform);
         promoPackManager.packs = new PromoPackData[Int(root, "promoPacks")];
         for (int i = 0; i < promoPackManager.packs.Length; i++)
         {
