@@ -1,18 +1,23 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
+// Stand-in for MoPubLib AdManagerBase: no ad network here, so no interstitial or video is ever ready.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace MIVEFEN.MoPubLib
 {
-    public abstract class AdManagerBase<T>
+    public abstract class AdManagerBase<T> where T : AdManagerBase<T>, new()
     {
-        public static T Instance { get; }
-        public abstract void Init();
-        public abstract bool AdsEnabled { get; }
-        public void Init(int entryTimes, string interstitialEntryId, string interstitialInsessionId, string rewardedVideoId, string bannerId, string nativeAdId, bool interstitialRandom, bool interstitialFromExitButton, bool interstitialOnLoadStart, bool interstitialOnGameStart) { throw new System.NotImplementedException(); }
+        static T instance;
+
+        public static T Instance
+        {
+            get
+            {
+                if (instance == null)
+                    instance = new T();
+                return instance;
+            }
+        }
+
         public static event Action InterstitialReceivedEvent;
         public static event Action InterstitialExpiredEvent;
         public static event Action InterstitialDismissedEvent;
@@ -23,13 +28,72 @@ namespace MIVEFEN.MoPubLib
         public static event Action RewardedVideoShownEvent;
         public static event Action RewardedVideoFailedToPlayEvent;
         public static event Action<bool> NetworkStateChangedEvent;
-        public void IncrementGameCounter() { throw new System.NotImplementedException(); }
-        public bool TryShowInGameInterstitial() { throw new System.NotImplementedException(); }
-        public void ShowRewardedVideo() { throw new System.NotImplementedException(); }
-        public void DisposeEntryInterstitial() { throw new System.NotImplementedException(); }
-        public static bool IsConnected() { throw new System.NotImplementedException(); }
-        public static bool IsInterstitialReady() { throw new System.NotImplementedException(); }
-        public static bool IsRewardedVideoReady() { throw new System.NotImplementedException(); }
-        public static bool TryShowEntryInterstitial() { throw new System.NotImplementedException(); }
+
+        static bool? wasConnected;
+
+        int entryTimes;
+        string interstitialEntryId;
+        string interstitialInsessionId;
+        string rewardedVideoId;
+        int gameCounter;
+
+        public abstract void Init();
+
+        public abstract bool AdsEnabled { get; }
+
+        public void Init(int entryTimes, string interstitialEntryId, string interstitialInsessionId, string rewardedVideoId, string bannerId, string nativeAdId, bool interstitialRandom, bool interstitialFromExitButton, bool interstitialOnLoadStart, bool interstitialOnGameStart)
+        {
+            this.entryTimes = entryTimes;
+            this.interstitialEntryId = interstitialEntryId;
+            this.interstitialInsessionId = interstitialInsessionId;
+            this.rewardedVideoId = rewardedVideoId;
+        }
+
+        public void IncrementGameCounter()
+        {
+            gameCounter++;
+        }
+
+        public bool TryShowInGameInterstitial()
+        {
+            return false;
+        }
+
+        public void ShowRewardedVideo()
+        {
+            if (RewardedVideoFailedToPlayEvent != null)
+                RewardedVideoFailedToPlayEvent();
+        }
+
+        public void DisposeEntryInterstitial()
+        {
+        }
+
+        /// <summary>
+        /// Reads the device's reachability; a change since the last call raises NetworkStateChangedEvent.
+        /// </summary>
+        public static bool IsConnected()
+        {
+            bool connected = Application.internetReachability != NetworkReachability.NotReachable;
+            if (wasConnected.HasValue && wasConnected.Value != connected && NetworkStateChangedEvent != null)
+                NetworkStateChangedEvent(connected);
+            wasConnected = connected;
+            return connected;
+        }
+
+        public static bool IsInterstitialReady()
+        {
+            return false;
+        }
+
+        public static bool IsRewardedVideoReady()
+        {
+            return false;
+        }
+
+        public static bool TryShowEntryInterstitial()
+        {
+            return false;
+        }
     }
 }

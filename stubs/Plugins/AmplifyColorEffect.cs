@@ -1,7 +1,4 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stand-in for Amplify Color's camera effect: keeps the blend amount the cameras set; draws nothing.
 using UnityEngine;
 
 public class AmplifyColorEffect : MonoBehaviour

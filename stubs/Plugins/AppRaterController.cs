@@ -1,14 +1,18 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
+// Stand-in for Rater's AppRaterController: asks the current rater whether a trigger may show the prompt.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace MIVEFEN.Rater.Controller
 {
     public static class AppRaterController
     {
-        public static bool CanShowRaterForTrigger(string trigger) { throw new System.NotImplementedException(); }
+        /// <summary>
+        /// Set by the rater's Init.
+        /// </summary>
+        internal static Func<string, bool> canShow;
+
+        public static bool CanShowRaterForTrigger(string trigger)
+        {
+            return canShow != null && canShow(trigger);
+        }
     }
 }

@@ -1,16 +1,41 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
+// Stand-in for Notifications' NotificationsBase: the device's tray of scheduled local notifications, kept in a list.
 using System.Collections.Generic;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace MIVEFEN.Notifications.Internal
 {
     public abstract class NotificationsBase<T> : MonoBehaviour
     {
-        public void InitInternal() { throw new System.NotImplementedException(); }
-        public void RemoveAll(bool alsoScheduled) { throw new System.NotImplementedException(); }
-        public void SetNotification(Notification notification) { throw new System.NotImplementedException(); }
+        static List<Notification> scheduled = new List<Notification>();
+
+        /// <summary>
+        /// What the device has scheduled, in the order it was set.
+        /// </summary>
+        public static IList<Notification> Scheduled
+        {
+            get { return scheduled; }
+        }
+
+        /// <summary>
+        /// A device asks for permission here; this one always allows.
+        /// </summary>
+        public void InitInternal()
+        {
+        }
+
+        public void RemoveAll(bool alsoScheduled)
+        {
+            if (alsoScheduled)
+                scheduled.Clear();
+        }
+
+        /// <summary>
+        /// Schedules the notification, replacing a scheduled one with the same id.
+        /// </summary>
+        public void SetNotification(Notification notification)
+        {
+            scheduled.RemoveAll(n => n.id == notification.id);
+            scheduled.Add(notification);
+        }
     }
 }

@@ -1,14 +1,15 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using Object = UnityEngine.Object;
-
+// Stand-in for Unibill's ProductDefinition: a product the game offers, given to Unibiller.Initialise.
 namespace Unibill
 {
     public class ProductDefinition
     {
-        public ProductDefinition(string id, PurchaseType type) { }
+        public string PlatformSpecificId { get; private set; }
+        public PurchaseType Type { get; private set; }
+
+        public ProductDefinition(string id, PurchaseType type)
+        {
+            PlatformSpecificId = id;
+            Type = type;
+        }
     }
 }

@@ -1,15 +1,15 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using Object = UnityEngine.Object;
-
+// Stand-in for Unibill's PurchasableItem: a store product with the price the store shows.
 namespace Unibill
 {
     public class PurchasableItem
     {
-        public string Id { get; }
-        public string localizedPriceString { get; }
+        public string Id { get; private set; }
+        public string localizedPriceString { get; private set; }
+
+        internal PurchasableItem(string id, string price)
+        {
+            Id = id;
+            localizedPriceString = price;
+        }
     }
 }

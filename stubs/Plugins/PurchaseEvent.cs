@@ -1,16 +1,17 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using Object = UnityEngine.Object;
-
+// Stand-in for Unibill's PurchaseEvent: a paid purchase with its receipt.
 namespace Unibill
 {
     public class PurchaseEvent
     {
-        public PurchasableItem PurchasedItem { get; }
-        public string Receipt { get; }
-        public string TransactionId { get; }
+        public PurchasableItem PurchasedItem { get; private set; }
+        public string Receipt { get; private set; }
+        public string TransactionId { get; private set; }
+
+        internal PurchaseEvent(PurchasableItem item, string receipt, string transactionId)
+        {
+            PurchasedItem = item;
+            Receipt = receipt;
+            TransactionId = transactionId;
+        }
     }
 }

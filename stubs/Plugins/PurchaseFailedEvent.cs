@@ -1,14 +1,13 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using Object = UnityEngine.Object;
-
+// Stand-in for Unibill's PurchaseFailedEvent: a purchase that was not paid.
 namespace Unibill
 {
     public class PurchaseFailedEvent
     {
-        public PurchasableItem PurchasedItem { get; }
+        public PurchasableItem PurchasedItem { get; private set; }
+
+        internal PurchaseFailedEvent(PurchasableItem item)
+        {
+            PurchasedItem = item;
+        }
     }
 }

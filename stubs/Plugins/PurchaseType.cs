@@ -1,10 +1,4 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using Object = UnityEngine.Object;
-
+// Stand-in for Unibill's PurchaseType: how the store treats a product.
 namespace Unibill
 {
     public enum PurchaseType

@@ -1,21 +1,15 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
+// Stand-in for GoogleDriveAccess TSVData: a parsed sheet, one Row (column name -> cell) per line.
 using System.Collections.Generic;
-using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace MIVEFEN.GoogleDriveAccess
 {
-    public class TSVData
+    public class TSVData : List<TSVData.Row>
     {
-        public int Count { get; }
-        public Row this[int index] { get { throw new System.NotImplementedException(); } }
-        public class Row
+        /// <summary>
+        /// Cells by column name; an unknown column throws KeyNotFoundException.
+        /// </summary>
+        public class Row : Dictionary<string, string>
         {
-            public string this[string columnName] { get { throw new System.NotImplementedException(); } }
-            public bool TryGetValue(string columnName, out string value) { throw new System.NotImplementedException(); }
-            public bool ContainsKey(string columnName) { throw new System.NotImplementedException(); }
         }
     }
 }

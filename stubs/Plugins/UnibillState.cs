@@ -1,9 +1,4 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stand-in for Unibill's UnibillState: the answer to Initialise.
 public enum UnibillState
 {
     SUCCESS,
