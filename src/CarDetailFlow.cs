@@ -1,10 +1,8 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// How the car details were reached: from the garage (browsing, no race) or from a picked map.
+/// </summary>
 public enum CarDetailFlow
 {
-    Garage,
+	Garage,
+	Race,
 }

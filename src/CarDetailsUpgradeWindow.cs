@@ -1,16 +1,86 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class CarDetailsUpgradeWindow
+/// <summary>
+/// The car's upgrades, one group per stat (the group's current bar names the stat).
+/// </summary>
+public class CarDetailsUpgradeWindow : MonoBehaviour
 {
-    public CarData Car { get; }
-    public bool IsActive() { throw new System.NotImplementedException(); }
-    public void Show(CarData carData) { throw new System.NotImplementedException(); }
-    public void Hide() { throw new System.NotImplementedException(); }
-    public void HPUpgradeFinished() { throw new System.NotImplementedException(); }
-    public void SaveCar() { throw new System.NotImplementedException(); }
-    public void UpgradeChanged() { throw new System.NotImplementedException(); }
+	public CarDetailsPane pane;
+	public CarDetailsUpgradeGroup[] groups;
+
+	CarData car;
+
+	public CarData Car
+	{
+		get
+		{
+			return car;
+		}
+	}
+
+	public bool IsActive()
+	{
+		return gameObject.activeSelf;
+	}
+
+	public void Show(CarData carData)
+	{
+		car = carData;
+		gameObject.SetActive(true);
+
+		foreach(CarDetailsUpgradeGroup group in groups)
+		{
+			CarStatType statType = group.currentStatBar.statType;
+			DataProperty property = car.GetStatData(statType);
+
+			// The fuel tank shows the fuel left in it, or nothing to upgrade once it is infinite.
+			if(statType == CarStatType.Hp && car.HasInfiniteEnergy)
+			{
+				group.Set(property);
+				group.RefreshForInf();
+			}
+			else if(statType == CarStatType.Hp)
+			{
+				group.Set(property, car.RemainingPlayerHitpoints);
+			}
+			else
+			{
+				group.Set(property);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The pane refreshes on hiding, since upgrades change the car it shows.
+	/// </summary>
+	public void Hide()
+	{
+		if(IsActive())
+		{
+			gameObject.SetActive(false);
+			pane.UpgradeWindowHidden();
+		}
+	}
+
+	/// <summary>
+	/// A bigger tank comes full.
+	/// </summary>
+	public void HPUpgradeFinished()
+	{
+		car.RefillEnergy();
+		SaveCar();
+	}
+
+	public void SaveCar()
+	{
+		car.Save(true);
+	}
+
+	/// <summary>
+	/// Refreshing the pane shows this window again with the new values.
+	/// </summary>
+	public void UpgradeChanged()
+	{
+		pane.Refresh();
+	}
 }

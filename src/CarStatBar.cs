@@ -1,18 +1,75 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
-public class CarStatBar
+/// <summary>
+/// One stat of a car as text: "ACCELERATION 2.5", the fuel as "FUEL 3/5" (left of the tank).
+/// </summary>
+public class CarStatBar : MonoBehaviour
 {
-    public CarStatType statType;
-    public void SetForActual(DataProperty property) { throw new System.NotImplementedException(); }
-    public void SetForActual(DataProperty property, int currentValue) { throw new System.NotImplementedException(); }
-    public void SetForNext(DataProperty property) { throw new System.NotImplementedException(); }
-    public void SetForNext(DataProperty property, int currentValue) { throw new System.NotImplementedException(); }
-    public void SetForUpgrade(DataProperty property) { throw new System.NotImplementedException(); }
-    public void SetForUpgrade(DataProperty property, int currentValue) { throw new System.NotImplementedException(); }
-    public void SetForMax() { throw new System.NotImplementedException(); }
-    public void SetForInf() { throw new System.NotImplementedException(); }
+	public CarStatType statType;
+	public TextMesh display;
+
+	public void SetForActual(DataProperty property)
+	{
+		display.text = GetLabel() + " " + Format(property.CurrentValue);
+	}
+
+	public void SetForActual(DataProperty property, int currentValue)
+	{
+		display.text = GetLabel() + " " + currentValue + "/" + Format(property.CurrentValue);
+	}
+
+	/// <summary>
+	/// The stat as it is before its next upgrade, which the upgrade bar beside it shows.
+	/// </summary>
+	public void SetForNext(DataProperty property)
+	{
+		SetForActual(property);
+	}
+
+	public void SetForNext(DataProperty property, int currentValue)
+	{
+		SetForActual(property, currentValue);
+	}
+
+	public void SetForUpgrade(DataProperty property)
+	{
+		display.text = "NEXT " + Format(property.NextValue);
+	}
+
+	public void SetForUpgrade(DataProperty property, int currentValue)
+	{
+		display.text = "NEXT " + currentValue + "/" + Format(property.NextValue);
+	}
+
+	public void SetForMax()
+	{
+		display.text = "MAX";
+	}
+
+	public void SetForInf()
+	{
+		display.text = GetLabel() + " INFINITE";
+	}
+
+	string GetLabel()
+	{
+		switch(statType)
+		{
+			case CarStatType.Acceleration:
+				return "ACCELERATION";
+			case CarStatType.MaxSpeed:
+				return "TOP SPEED";
+			case CarStatType.NitroSpeed:
+				return "NITRO SPEED";
+			case CarStatType.NitroAmount:
+				return "NITRO TANKS";
+		}
+		return "FUEL";
+	}
+
+	static string Format(float value)
+	{
+		return value.ToString("0.##", CultureInfo.InvariantCulture);
+	}
 }

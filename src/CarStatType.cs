@@ -1,15 +1,12 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// Hp and HitPoints both name the fuel tank: the upgrade groups use Hp, the details pane HitPoints.
+/// </summary>
 public enum CarStatType
 {
-    Hp,
-    HitPoints,
-    Acceleration,
-    MaxSpeed,
-    NitroSpeed,
-    NitroAmount,
+	Hp,
+	HitPoints,
+	Acceleration,
+	MaxSpeed,
+	NitroSpeed,
+	NitroAmount,
 }

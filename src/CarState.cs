@@ -1,14 +1,8 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 public enum CarState
 {
-    Ready,
-    Repairable,
-    BeingRepaired,
-    Unlocked,
-    Locked,
+	Ready,
+	Repairable,
+	BeingRepaired,
+	Unlocked,
+	Locked,
 }

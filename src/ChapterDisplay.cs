@@ -1,11 +1,37 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class ChapterDisplay
+/// <summary>
+/// One chapter of the chapter pane: how many of its modes are unlocked. Tapping it chooses it.
+/// </summary>
+public class ChapterDisplay : MonoBehaviour
 {
-    public void Init(ChapterPane pane, ChapterData chapterData, HorizontalScrollList scrollList) { throw new System.NotImplementedException(); }
-    public void Refresh() { throw new System.NotImplementedException(); }
+	public TextMesh progressDisplay;
+
+	ChapterPane pane;
+	ChapterData chapterData;
+
+	public void Init(ChapterPane pane, ChapterData chapterData, HorizontalScrollList scrollList)
+	{
+		this.pane = pane;
+		this.chapterData = chapterData;
+		scrollList.AddElement(transform);
+	}
+
+	public void Refresh()
+	{
+		int unlocked = 0;
+		foreach(GameModeData mode in chapterData.gameModes)
+		{
+			if(mode.isUnlocked)
+			{
+				unlocked++;
+			}
+		}
+		progressDisplay.text = unlocked + "/" + chapterData.ModeCount + " MODES UNLOCKED";
+	}
+
+	void ClickAction()
+	{
+		pane.ChooseChapter(chapterData);
+	}
 }

@@ -1,13 +1,15 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class FuelWindow
+/// <summary>
+/// Shown when the car has too little fuel for the race: refuel, or upgrade the tank if it has a
+/// next level.
+/// </summary>
+public class FuelWindow : Window
 {
-    public bool IsActive() { throw new System.NotImplementedException(); }
-    public void Show() { throw new System.NotImplementedException(); }
-    public void Hide() { throw new System.NotImplementedException(); }
-    public void SetUpgradeActive(bool active) { throw new System.NotImplementedException(); }
+	public GameObject upgradeButton;
+
+	public void SetUpgradeActive(bool active)
+	{
+		upgradeButton.SetActive(active);
+	}
 }

@@ -1,12 +1,57 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// One car in the garage: name, owned or its price or lock, and power. Tapping it opens the car's
+/// details.
+/// </summary>
 public class GarageCarDisplay : MonoBehaviour
 {
-    public static GarageCarDisplay Create() { throw new System.NotImplementedException(); }
-    public void Load(CarData carData, HorizontalScrollList scrollList) { throw new System.NotImplementedException(); }
-    public void Refresh() { throw new System.NotImplementedException(); }
+	const string prefabPath = "Prefabs/GarageCarDisplay";
+
+	public TextMesh nameDisplay;
+	public TextMesh stateDisplay;
+	public TextMesh powerDisplay;
+
+	CarData carData;
+
+	public static GarageCarDisplay Create()
+	{
+		return CreationHelper.Spawn<GarageCarDisplay>(prefabPath);
+	}
+
+	/// <summary>
+	/// Named after the car's id: "Car1" for car 1.
+	/// </summary>
+	public void Load(CarData carData, HorizontalScrollList scrollList)
+	{
+		this.carData = carData;
+		name = "Car" + carData.id;
+
+		Refresh();
+	}
+
+	public void Refresh()
+	{
+		nameDisplay.text = carData.displayName;
+
+		if(carData.IsOwned)
+		{
+			stateDisplay.text = "OWNED";
+		}
+		else if(carData.IsUnlocked)
+		{
+			stateDisplay.text = "BUY FOR " + MenuText.PriceToText(carData.buyCost);
+		}
+		else
+		{
+			stateDisplay.text = "LOCKED: LEVEL " + (carData.unlockLevel + 1) + "\nOR UNLOCK FOR " + MenuText.PriceToText(carData.unlockCost);
+		}
+
+		powerDisplay.text = "POWER " + carData.GetCurrentPower();
+	}
+
+	void ClickAction()
+	{
+		MenuControl.instance.ShowCarDetails(carData, CarDetailFlow.Garage);
+	}
 }

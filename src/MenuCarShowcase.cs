@@ -1,16 +1,73 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class MenuCarShowcase
+/// <summary>
+/// The car on the turntable of the car details: its model, paint, decal and decal colour. In
+/// showcase mode the turntable turns.
+/// </summary>
+public class MenuCarShowcase : MonoBehaviour
 {
-    public void ShowCar(CarModel model) { throw new System.NotImplementedException(); }
-    public void SetColor(Color color) { throw new System.NotImplementedException(); }
-    public void SetDecalColor(Color color) { throw new System.NotImplementedException(); }
-    public void SetDecal(Texture decal) { throw new System.NotImplementedException(); }
-    public void ToggleShowcaseMode(bool enable, float time, bool newCar) { throw new System.NotImplementedException(); }
-    public void Show() { throw new System.NotImplementedException(); }
-    public void Hide() { throw new System.NotImplementedException(); }
+	public TextMesh modelDisplay;
+	public TextMesh colorDisplay;
+	public TextMesh decalDisplay;
+	public Transform turntable;
+	public float turnSpeed = 30;
+
+	Color decalColor;
+	Texture decal;
+	bool isInShowcaseMode;
+
+	public void ShowCar(CarModel model)
+	{
+		modelDisplay.text = model.ToString().ToUpper();
+	}
+
+	public void SetColor(Color color)
+	{
+		colorDisplay.text = "PAINT " + ToHex(color);
+	}
+
+	public void SetDecalColor(Color color)
+	{
+		decalColor = color;
+		RefreshDecal();
+	}
+
+	public void SetDecal(Texture decal)
+	{
+		this.decal = decal;
+		RefreshDecal();
+	}
+
+	void RefreshDecal()
+	{
+		decalDisplay.text = "DECAL " + (decal ? decal.name.ToUpper() : "NONE") + " " + ToHex(decalColor);
+	}
+
+	static string ToHex(Color color)
+	{
+		return "#" + Mathf.RoundToInt(color.r * 255).ToString("X2") + Mathf.RoundToInt(color.g * 255).ToString("X2") + Mathf.RoundToInt(color.b * 255).ToString("X2");
+	}
+
+	public void ToggleShowcaseMode(bool enable, float time, bool newCar)
+	{
+		isInShowcaseMode = enable;
+	}
+
+	void Update()
+	{
+		if(isInShowcaseMode)
+		{
+			turntable.Rotate(0, turnSpeed * Time.deltaTime, 0);
+		}
+	}
+
+	public void Show()
+	{
+		gameObject.SetActive(true);
+	}
+
+	public void Hide()
+	{
+		gameObject.SetActive(false);
+	}
 }

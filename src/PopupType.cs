@@ -1,15 +1,9 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 public enum PopupType
 {
-    ConfirmSpend,
-    Confirm,
-    Info,
-    Choose,
-    NewCar,
-    Rater,
+	ConfirmSpend,
+	Confirm,
+	Info,
+	Choose,
+	NewCar,
+	Rater,
 }

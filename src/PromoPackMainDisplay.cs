@@ -1,10 +1,22 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class PromoPackMainDisplay
+/// <summary>
+/// The main pane's offer of the ongoing promo pack; hidden when there is none.
+/// </summary>
+public class PromoPackMainDisplay : MonoBehaviour
 {
-    public void Refresh() { throw new System.NotImplementedException(); }
+	public TextMesh offerDisplay;
+
+	public void Refresh()
+	{
+		PromoPackManager promos = DataManager.Instance.promoPackManager;
+		gameObject.SetActive(promos.IsPromoOngoing);
+
+		if(promos.IsPromoOngoing)
+		{
+			PromoPackData pack = promos.CurrentPack;
+			CarData car = DataManager.Instance.carDataManager.Find(pack.carId);
+			offerDisplay.text = "SPECIAL OFFER: " + car.displayName + " + " + pack.cashAmount + " GOLD + " + pack.vipAmount + " VIP";
+		}
+	}
 }

@@ -1,10 +1,19 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class ResultsGoalTiers
+/// <summary>
+/// The checkpoints needed for each trophy, shown after a checkpoint race.
+/// </summary>
+public class ResultsGoalTiers : MonoBehaviour
 {
-    public void Show(string gold, string silver, string bronze) { throw new System.NotImplementedException(); }
+	public TextMesh goldDisplay;
+	public TextMesh silverDisplay;
+	public TextMesh bronzeDisplay;
+
+	public void Show(string gold, string silver, string bronze)
+	{
+		gameObject.SetActive(true);
+		goldDisplay.text = "GOLD " + gold;
+		silverDisplay.text = "SILVER " + silver;
+		bronzeDisplay.text = "BRONZE " + bronze;
+	}
 }

@@ -1,10 +1,18 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class ResultsPaneReward
+/// <summary>
+/// The race's total reward.
+/// </summary>
+public class ResultsPaneReward : MonoBehaviour
 {
-    public void Set(Reward reward) { throw new System.NotImplementedException(); }
+	public TextMesh goldDisplay;
+	public TextMesh vipDisplay;
+	public TextMesh expDisplay;
+
+	public void Set(Reward reward)
+	{
+		goldDisplay.text = reward.Gold + " GOLD";
+		vipDisplay.text = reward.Vip + " VIP";
+		expDisplay.text = reward.Exp + " XP";
+	}
 }

@@ -1,13 +1,38 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// An item of a roller's list: tapping it picks its value.
+/// </summary>
 public class RollerButton : MonoBehaviour
 {
-    public Roller roller;
-    public virtual void OnTouchDown() { throw new System.NotImplementedException(); }
-    public virtual void OnTouchDrag() { throw new System.NotImplementedException(); }
-    public virtual void OnTouchUp() { throw new System.NotImplementedException(); }
+	public Roller roller;
+	public int value;
+
+	void OnMouseDown()
+	{
+		OnTouchDown();
+	}
+
+	void OnMouseDrag()
+	{
+		OnTouchDrag();
+	}
+
+	void OnMouseUp()
+	{
+		OnTouchUp();
+	}
+
+	public virtual void OnTouchDown()
+	{
+	}
+
+	public virtual void OnTouchDrag()
+	{
+	}
+
+	public virtual void OnTouchUp()
+	{
+		roller.Select(value);
+	}
 }

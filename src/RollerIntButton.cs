@@ -1,12 +1,38 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// A step arrow of a roller: tapping it moves the value by step.
+/// </summary>
 public class RollerIntButton : MonoBehaviour
 {
-    public virtual void OnTouchDown() { throw new System.NotImplementedException(); }
-    public virtual void OnTouchDrag() { throw new System.NotImplementedException(); }
-    public virtual void OnTouchUp() { throw new System.NotImplementedException(); }
+	public Roller roller;
+	public int step = 1;
+
+	void OnMouseDown()
+	{
+		OnTouchDown();
+	}
+
+	void OnMouseDrag()
+	{
+		OnTouchDrag();
+	}
+
+	void OnMouseUp()
+	{
+		OnTouchUp();
+	}
+
+	public virtual void OnTouchDown()
+	{
+	}
+
+	public virtual void OnTouchDrag()
+	{
+	}
+
+	public virtual void OnTouchUp()
+	{
+		roller.Select(roller.value + step);
+	}
 }

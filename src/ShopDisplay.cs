@@ -1,13 +1,50 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class ShopDisplay
+/// <summary>
+/// One shop item: name, header, label, what it gives and its store price. Tapping it goes to the
+/// pane's ItemClicked.
+/// </summary>
+public class ShopDisplay : MonoBehaviour
 {
-    public string id;
-    public bool IsVideo { get; }
-    public void Setup(ShopData data) { throw new System.NotImplementedException(); }
-    public void SetPrice(string price) { throw new System.NotImplementedException(); }
+	public string id;
+
+	public ShopPane pane;
+	public TextMesh nameDisplay;
+	public TextMesh headerDisplay;
+	public TextMesh labelDisplay;
+	public TextMesh rewardDisplay;
+	public TextMesh priceDisplay;
+
+	bool isVideo;
+
+	public bool IsVideo
+	{
+		get
+		{
+			return isVideo;
+		}
+	}
+
+	public void Setup(ShopData data)
+	{
+		id = data.id;
+		isVideo = data.isVideo;
+
+		nameDisplay.text = data.displayName;
+		headerDisplay.text = data.shopHeader;
+		labelDisplay.text = data.shopLabel;
+
+		string reward = data.IsSoftCurrency() ? data.softReward + " GOLD" : data.hardReward + " VIP";
+		rewardDisplay.text = data.disablesAds ? reward + " + NO ADS" : reward;
+	}
+
+	public void SetPrice(string price)
+	{
+		priceDisplay.text = price;
+	}
+
+	void ClickAction()
+	{
+		pane.ItemClicked(id);
+	}
 }

@@ -1,17 +1,23 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class ShopPurchasedWindow
+/// <summary>
+/// Tells what a shop purchase gave.
+/// </summary>
+public class ShopPurchasedWindow : Window
 {
-    public bool IsActive() { throw new System.NotImplementedException(); }
-    public void Show(CurrencyType currencyType, int amount, string itemName) { throw new System.NotImplementedException(); }
-    public void Hide() { throw new System.NotImplementedException(); }
-    public enum CurrencyType
-    {
-        SoftCurrency,
-        HardCurrency,
-    }
+	public enum CurrencyType
+	{
+		SoftCurrency,
+		HardCurrency,
+	}
+
+	public TextMesh itemDisplay;
+	public TextMesh amountDisplay;
+
+	public void Show(CurrencyType currencyType, int amount, string itemName)
+	{
+		itemDisplay.text = itemName;
+		amountDisplay.text = "+" + amount + (currencyType == CurrencyType.SoftCurrency ? " GOLD" : " VIP");
+		Show();
+	}
 }

@@ -1,12 +1,27 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class Window
+/// <summary>
+/// A window over a pane: shown while its GameObject is active.
+/// </summary>
+public class Window : MonoBehaviour
 {
-    public bool IsActive() { throw new System.NotImplementedException(); }
-    public void Show() { throw new System.NotImplementedException(); }
-    public void Hide() { throw new System.NotImplementedException(); }
+	public bool IsActive()
+	{
+		return gameObject.activeSelf;
+	}
+
+	public void Show()
+	{
+		gameObject.SetActive(true);
+	}
+
+	public void Hide()
+	{
+		gameObject.SetActive(false);
+	}
+
+	void CloseAction()
+	{
+		Hide();
+	}
 }
