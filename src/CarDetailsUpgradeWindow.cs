@@ -33,7 +33,7 @@ public class CarDetailsUpgradeWindow : MonoBehaviour
 			CarStatType statType = group.currentStatBar.statType;
 			DataProperty property = car.GetStatData(statType);
 
-			// The fuel tank shows the fuel left in it, or nothing to upgrade once it is infinite.
+			// The fuel tank shows the fuel left in it; its last upgrade may make it infinite.
 			if(statType == CarStatType.Hp && car.HasInfiniteEnergy)
 			{
 				group.Set(property);
@@ -42,6 +42,10 @@ public class CarDetailsUpgradeWindow : MonoBehaviour
 			else if(statType == CarStatType.Hp)
 			{
 				group.Set(property, car.RemainingPlayerHitpoints);
+				if(car.lastUpgradeIsInfiniteEnergy && property.level == property.LevelCount - 2)
+				{
+					group.RefreshForNextInf();
+				}
 			}
 			else
 			{

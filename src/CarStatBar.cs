@@ -2,7 +2,8 @@ using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// One stat of a car as text: "ACCELERATION 2.5", the fuel as "FUEL 3/5" (left of the tank).
+/// One stat of a car as text with its upgrade level: "ACCELERATION 2.5 (LEVEL 1/4)", the fuel as
+/// "FUEL 3/5 (LEVEL 1/4)" (left of the tank).
 /// </summary>
 public class CarStatBar : MonoBehaviour
 {
@@ -11,12 +12,12 @@ public class CarStatBar : MonoBehaviour
 
 	public void SetForActual(DataProperty property)
 	{
-		display.text = GetLabel() + " " + Format(property.CurrentValue);
+		display.text = GetLabel() + " " + Format(property.CurrentValue) + GetLevel(property);
 	}
 
 	public void SetForActual(DataProperty property, int currentValue)
 	{
-		display.text = GetLabel() + " " + currentValue + "/" + Format(property.CurrentValue);
+		display.text = GetLabel() + " " + currentValue + "/" + Format(property.CurrentValue) + GetLevel(property);
 	}
 
 	/// <summary>
@@ -50,6 +51,11 @@ public class CarStatBar : MonoBehaviour
 	public void SetForInf()
 	{
 		display.text = GetLabel() + " INFINITE";
+	}
+
+	static string GetLevel(DataProperty property)
+	{
+		return " (LEVEL " + (property.level + 1) + "/" + property.LevelCount + ")";
 	}
 
 	string GetLabel()

@@ -55,7 +55,7 @@ public class MapDisplay : MonoBehaviour
 		}
 		else if(mapData.HasCooldown)
 		{
-			lockDisplay.text = "COOLING DOWN\nSKIP FOR " + MenuText.PriceToText(mapData.costToSkipDelay);
+			lockDisplay.text = "READY IN " + Helper.SecondsToTimeString(mapData.CooldownSecondsLeft) + "\nSKIP FOR " + MenuText.PriceToText(mapData.costToSkipDelay);
 		}
 		else
 		{
@@ -63,6 +63,13 @@ public class MapDisplay : MonoBehaviour
 		}
 
 		trophyDisplay.text = "TROPHY: " + mapData.goal.GetTrophy().ToString().ToUpper();
+
+		// The cooldown counts down on screen and the map is ready again when it ends.
+		this.CancelInvoke(Refresh);
+		if(mapData.isUnlocked && mapData.HasCooldown)
+		{
+			this.Invoke(Refresh, 1);
+		}
 	}
 
 	void ClickAction()

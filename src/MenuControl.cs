@@ -290,8 +290,7 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
 				return;
 			}
 
-			car.currentHitPointsForPlayer -= map.energyCost;
-			car.Save(true);
+			car.UseEnergy(map.energyCost);
 		}
 
 		DataManager.Instance.carDataManager.LastChosen = car;
