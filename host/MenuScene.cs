@@ -28,6 +28,7 @@ public static class MenuScene
 		Player.RegisterPrefab("Prefabs/MapDisplay", () => Display<MapDisplay>((d, t) => { d.nameDisplay = Text(t.gameObject); d.typeDisplay = Build.Text("MapType", t); d.lockDisplay = Build.Text("MapLock", t); d.trophyDisplay = Build.Text("MapTrophy", t); }));
 		Player.RegisterPrefab("Prefabs/GarageCarDisplay", () => Display<GarageCarDisplay>((d, t) => { d.nameDisplay = Text(t.gameObject); d.stateDisplay = Build.Text("CarState", t); d.powerDisplay = Build.Text("CarPower", t); }));
 		Player.RegisterPrefab("Prefabs/MapRewardGroupDisplay", BuildRewardGroupDisplay);
+		Player.RegisterPrefab("Prefabs/SFXManager", BuildSfxManager);
 	}
 
 	#region Helpers
@@ -244,6 +245,7 @@ public static class MenuScene
 		newCar.minX = -1;
 		newCar.maxX = 1;
 		newCar.time = 1;
+		newCar.gameObject.SetActive(false);
 		p.newCarLabel = newCar;
 
 		p.carPick = Build.Go("CarPick", t);
@@ -509,6 +511,17 @@ public static class MenuScene
 		button.methodToCall = "ClickAction";
 		fill(display, go.transform);
 		return go;
+	}
+
+	/// <summary>
+	/// The menu's sounds: the button click and the bonus pickup.
+	/// </summary>
+	static GameObject BuildSfxManager()
+	{
+		SFXManager sfx = Build.Add<SFXManager>("SFXManager");
+		sfx.buttonSound = Build.Add<AudioSource>("ButtonSound", sfx.transform);
+		sfx.bonusSound = Build.Add<AudioSource>("BonusSound", sfx.transform);
+		return sfx.gameObject;
 	}
 
 	static GameObject BuildRewardGroupDisplay()

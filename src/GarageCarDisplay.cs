@@ -44,7 +44,17 @@ public class GarageCarDisplay : MonoBehaviour
 		}
 		else
 		{
-			stateDisplay.text = "LOCKED: LEVEL " + (carData.unlockLevel + 1) + "\nOR UNLOCK FOR " + MenuText.PriceToText(carData.unlockCost);
+			// A level of -1 means no level lock; a free unlock cost means no paid unlock.
+			string text = "LOCKED";
+			if(carData.unlockLevel != -1)
+			{
+				text += ": LEVEL " + (carData.unlockLevel + 1);
+			}
+			if(!carData.unlockCost.HasNoPrices())
+			{
+				text += "\nUNLOCK FOR " + MenuText.PriceToText(carData.unlockCost);
+			}
+			stateDisplay.text = text;
 		}
 
 		powerDisplay.text = "POWER " + carData.GetCurrentPower();

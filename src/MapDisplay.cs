@@ -49,7 +49,7 @@ public class MapDisplay : MonoBehaviour
 			string text = "LOCKED";
 			if(mapData.prevTrophysToUnlock > 0)
 			{
-				text += ": " + mapData.prevTrophysToUnlock + " TROPHIES IN THIS MODE";
+				text += ": " + mapData.prevTrophysToUnlock + (mapData.prevTrophysToUnlock == 1 ? " TROPHY" : " TROPHIES") + " IN THIS MODE";
 			}
 			lockDisplay.text = text + "\nUNLOCK FOR " + MenuText.PriceToText(mapData.costToUnlock);
 		}

@@ -31,6 +31,21 @@ public class MapRewardGroupDisplay : MonoBehaviour
 		return lineHeight * (1 + mapData.goal.steps.Length);
 	}
 
+	/// <summary>
+	/// What a step asks: a place (1 for first), a number of checkpoints, or winning the duel.
+	/// </summary>
+	string GetTarget(Goal.GoalStep step)
+	{
+		switch(mapData.goal.type)
+		{
+			case GoalType.Checkpoints:
+				return step.value + " CHECKPOINTS";
+			case GoalType.DuelWin:
+				return "WIN";
+		}
+		return "FINISH " + Helper.IntToOrdinal(step.value).ToUpper();
+	}
+
 	public void Refresh()
 	{
 		nameDisplay.text = mapData.displayName;
@@ -40,7 +55,7 @@ public class MapRewardGroupDisplay : MonoBehaviour
 		{
 			if(i < steps.Length)
 			{
-				stepDisplays[i].text = steps[i].trophy.ToString().ToUpper() + ": " + MenuText.RewardToText(steps[i].reward) + (steps[i].collected ? " (COLLECTED)" : "");
+				stepDisplays[i].text = steps[i].trophy.ToString().ToUpper() + ", " + GetTarget(steps[i]) + ": " + MenuText.RewardToText(steps[i].reward) + (steps[i].collected ? " (COLLECTED)" : "");
 			}
 			else
 			{

@@ -269,8 +269,7 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
 
 	/// <summary>
 	/// Too little power asks first unless forced; too little fuel opens the fuel window; else the
-	/// race fuel is taken and the race loads. A trial race is on a car not yet owned, so it costs
-	/// no fuel.
+	/// race fuel is taken and the race loads. Only an owned car's fuel counts: a trial car is lent.
 	/// </summary>
 	public void CarPicked(CarData car, bool force)
 	{
@@ -282,7 +281,7 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
 			return;
 		}
 
-		if(!isTrial && !car.HasInfiniteEnergy)
+		if(car.IsOwned && !car.HasInfiniteEnergy)
 		{
 			if(car.RemainingPlayerHitpoints < map.energyCost)
 			{

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The main pane's offer of the ongoing promo pack; hidden when there is none.
+/// The main pane's offer of the ongoing promo pack with its time left, counting down; hidden when
+/// there is none.
 /// </summary>
 public class PromoPackMainDisplay : MonoBehaviour
 {
@@ -16,7 +17,8 @@ public class PromoPackMainDisplay : MonoBehaviour
 		{
 			PromoPackData pack = promos.CurrentPack;
 			CarData car = DataManager.Instance.carDataManager.Find(pack.carId);
-			offerDisplay.text = "SPECIAL OFFER: " + car.displayName + " + " + pack.cashAmount + " GOLD + " + pack.vipAmount + " VIP";
+			offerDisplay.text = "SPECIAL OFFER: " + car.displayName + " + " + pack.cashAmount + " GOLD + " + pack.vipAmount + " VIP\nENDS IN " + Helper.SecondsToTimeString(promos.SecondsLeft(pack));
+			this.Reinvoke(Refresh, 1);
 		}
 	}
 }
