@@ -1,9 +1,8 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// What a race car is spawned with: its data at the racer's upgrade levels, paint and hit points.
+/// </summary>
 public class CarParams
 {
     public CarData data;

@@ -1,9 +1,6 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// Drivetrain values at the racer's levels, in data units; the drift values differ for AI drivers.
+/// </summary>
 public class DrivetrainParams
 {
     public float accelTime;

@@ -91,6 +91,11 @@ public class GameController : MonoBehaviour, IEscapeBackable
         cam.SetTarget(car);
         fppCam.SetTarget(car);
         ui.gameStatus.SetTarget(car);
+        if (carDebug)
+        {
+            carDebug.Init();
+            carDebug.SetFor(trackedVehicleIndex);
+        }
 
         fppCamActive = Options.CameraMode == CameraMode.FPP;
         
@@ -118,6 +123,7 @@ public class GameController : MonoBehaviour, IEscapeBackable
     public void StartRaceAfterTutorial()
     {
         Tutorial = false;
+        TutorialPage.SetActive(false);
         StartRaceAfterDelay();
         track.startLocations.PlayPreRaceCamera();
     }

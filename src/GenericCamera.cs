@@ -1,11 +1,22 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// A single Camera seen through ICamera.
+/// </summary>
 public class GenericCamera : MonoBehaviour, ICamera
 {
-    public float fieldOfView { get; set; }
-    public bool camEnabled { get; set; }
+    Camera cam;
+
+    Camera Cam
+    {
+        get
+        {
+            if (!cam)
+                cam = GetComponent<Camera>();
+            return cam;
+        }
+    }
+
+    public float fieldOfView { get { return Cam.fieldOfView; } set { Cam.fieldOfView = value; } }
+    public bool camEnabled { get { return Cam.enabled; } set { Cam.enabled = value; } }
 }

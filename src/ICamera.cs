@@ -1,9 +1,6 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// A camera the follow camera drives: a plain one or a composite of several.
+/// </summary>
 public interface ICamera
 {
     float fieldOfView { get; set; }

@@ -1,9 +1,6 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// Nitro values at the racer's levels: speed added, tank count and seconds per tank.
+/// </summary>
 public class NitroParams
 {
     public float maxSpeed;

@@ -1,11 +1,8 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// Damage a car takes from a hit, by how hard the hit was.
+/// </summary>
 public static class QualityLevel
 {
-    public const int Low = 0;
-    public const int Med = 0;
+    public const int Low = 1;
+    public const int Med = 2;
 }

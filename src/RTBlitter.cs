@@ -1,9 +1,8 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Copies a render texture to the screen after the camera renders; holds the texture to copy.
+/// </summary>
 public class RTBlitter : MonoBehaviour
 {
     public RenderTexture rt;

@@ -1,11 +1,19 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class RaceFinishedOverlay
+/// <summary>
+/// The banner shown over the track once the race is over for the player.
+/// </summary>
+public class RaceFinishedOverlay : MonoBehaviour
 {
-    public void SetText(string text) { throw new System.NotImplementedException(); }
-    public void Show(bool show) { throw new System.NotImplementedException(); }
+    public TextMesh display;
+
+    public void SetText(string text)
+    {
+        display.text = text;
+    }
+
+    public void Show(bool show)
+    {
+        gameObject.SetActive(show);
+    }
 }

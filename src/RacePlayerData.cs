@@ -1,12 +1,16 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// A racer of the current race: the driver's name and the car with its parameters.
+/// </summary>
 public class RacePlayerData
 {
     public string name;
-    public string PrefabName { get; }
     public CarParams carParams;
+
+    public string PrefabName { get { return carParams.data.prefabPath; } }
+
+    public RacePlayerData(string name, CarParams carParams)
+    {
+        this.name = name;
+        this.carParams = carParams;
+    }
 }

@@ -1,9 +1,6 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// One row of the race results: who, in what time (or checkpoints passed), and how it ended.
+/// </summary>
 public class RaceResult
 {
     public int racerID;

@@ -1,10 +1,8 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// Who asked for the reset button: the track's wrong-way check or the player car's reset watcher.
+/// </summary>
 public enum ResetSourceID
 {
     Track,
+    Watcher,
 }

@@ -1,10 +1,20 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Keeps the editor's scene view on the debugged car; here it follows the target's position.
+/// </summary>
 public class SceneViewCameraFollower : MonoBehaviour
 {
-    public void SetTarget(Transform target) { throw new System.NotImplementedException(); }
+    Transform target;
+
+    public void SetTarget(Transform target)
+    {
+        this.target = target;
+    }
+
+    void LateUpdate()
+    {
+        if (target)
+            transform.position = target.position;
+    }
 }

@@ -1,10 +1,12 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// A direction sign beside the track; path variants that drive the other way turn it round.
+/// </summary>
 public class TrackArrow : MonoBehaviour
 {
-    public void Reverse() { throw new System.NotImplementedException(); }
+    public void Reverse()
+    {
+        transform.Rotate(0, 180, 0);
+    }
 }

@@ -1,11 +1,27 @@
-// SKELETON: placeholder generated from GAPS.md, to be replaced by the real class
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// The track's far background: it stays centred on the camera the player is looking through.
+/// </summary>
 public class TrackBGControl : MonoBehaviour
 {
     public static TrackBGControl instance;
-    public void SetPlayerCamera(Camera camera) { throw new System.NotImplementedException(); }
+
+    Camera playerCamera;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public void SetPlayerCamera(Camera camera)
+    {
+        playerCamera = camera;
+    }
+
+    void LateUpdate()
+    {
+        if (playerCamera)
+            transform.position = playerCamera.transform.position;
+    }
 }
