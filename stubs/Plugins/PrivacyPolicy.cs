@@ -12,15 +12,9 @@ namespace MIVEFEN.Other.Info
 
         void OnEnable()
         {
+            // Accepted at an earlier start: closes at once.
             if (PlayerPrefs.GetInt(acceptedKey, 0) == 1)
-            {
                 Close();
-                return;
-            }
-
-            TextMesh text = GetComponentInChildren<TextMesh>();
-            if (text != null)
-                text.text = "PRIVACY POLICY\nBy playing you accept our privacy policy.\nTap to accept and continue.";
         }
 
         void OnMouseUp()
