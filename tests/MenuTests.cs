@@ -229,6 +229,28 @@ public class MenuTests
 		Assert.Equal(5, PlayerData.Vip);
 		Assert.True(Shows("FuelBar: FUEL 10/10 (LEVEL 1/4)"));
 		Assert.False(Shows("FuelWindowText: NOT ENOUGH FUEL FOR THIS RACE"));
+
+		// An empty tank refills one unit a minute, or at once for the skip price.
+		Car("1").UseEnergy(10);
+		Game.Tap("CycleCarNextAction");
+		Game.Tap("CycleCarPrevAction");
+		Assert.True(Shows("FuelBar: FUEL 0/10 (LEVEL 1/4)") && Shows("SkipAction: SKIP REFUEL") && !Shows("PlayAction: RACE FOR 2"));
+		RealTime.offset += 60;
+		Game.Wait(60);
+		Assert.True(Shows("FuelBar: FUEL 1/10 (LEVEL 1/4)") && Shows("PlayAction: RACE FOR 2"));
+		Car("1").UseEnergy(1);
+		Game.Tap("CycleCarNextAction");
+		Game.Tap("CycleCarPrevAction");
+		Go("SkipAction");
+		Go("ConfirmAction");
+		Assert.Equal(0, PlayerData.Vip);
+		Assert.True(Shows("FuelBar: FUEL 10/10 (LEVEL 1/4)"));
+
+		// The last tank upgrade makes the fuel infinite.
+		Car("1").hitPoints.FullUpgrade();
+		Game.Tap("CycleCarNextAction");
+		Game.Tap("CycleCarPrevAction");
+		Assert.True(Shows("FuelBar: FUEL INFINITE"));
 		Assert.Equal("", Game.Errors());
 	}
 
@@ -523,6 +545,23 @@ public class MenuTests
 		Assert.True(Shows("RewardGold: 0 GOLD"));
 		Go("ContinueAction");
 		Assert.Equal(1300, PlayerData.Gold);
+	}
+
+	[Fact]
+	public void ResultsRowsShowEliminatedRacersAndCheckpointCountsWithTiers()
+	{
+		Game.ToMenu();
+		FinishRace(DataManager.Instance.chapterDataManager.Default.gameModes[1].maps[1], 1);
+		Assert.True(Shows("Time1: 1:00.00") && Shows("Time2: Eliminated") && !Shows("Result4"));
+		Go("ContinueAction");
+
+		// A checkpoint race is the player alone; the time column holds the checkpoints passed.
+		FinishRace(Map(0, 2), 1);
+		string screen = Game.Screen();
+		Assert.Contains("ColumnLabel: Checkpoints", screen);
+		Assert.Contains("Place1: 1ST\nRacer1: YOU\nTime1: 60", screen);
+		Assert.Contains("GoalGold: GOLD 6\nGoalSilver: SILVER 4\nGoalBronze: BRONZE 2", screen);
+		Assert.Equal("", Game.Errors());
 	}
 
 	[Fact]
