@@ -47,7 +47,7 @@ public class AchievementsPane : Pane
 	}
 
 	/// <summary>
-	/// A completed achievement's button claims it; the others say how far they are.
+	/// A completed achievement's button claims it; the others only say why they cannot.
 	/// </summary>
 	public override void Refresh()
 	{
@@ -57,7 +57,7 @@ public class AchievementsPane : Pane
 
 			if (!achievements[i].completed)
 			{
-				claimButtons[i].Set(this, string.Empty, MenuButtonColor.Yellow, "NOT COMPLETED");
+				claimButtons[i].Set(null, null, MenuButtonColor.Yellow, "NOT COMPLETED");
 				claimButtons[i].ToggleColor(false);
 			}
 			else if (!achievements[i].rewardClaimed)
@@ -67,7 +67,7 @@ public class AchievementsPane : Pane
 			}
 			else
 			{
-				claimButtons[i].Set(this, string.Empty, MenuButtonColor.Yellow, "CLAIMED");
+				claimButtons[i].Set(null, null, MenuButtonColor.Yellow, "CLAIMED");
 				claimButtons[i].ToggleColor(false);
 			}
 		}

@@ -29,7 +29,6 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
 	Pane currentPane;
 	List<PaneType> history = new List<PaneType>();
 
-	ChapterData chosenChapter;
 	GameModeData chosenMode;
 	MapData chosenMap;
 	CarData chosenCar;
@@ -225,7 +224,6 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
 
 	public void ChapterPicked(ChapterData chapter)
 	{
-		chosenChapter = chapter;
 		gameModePane.Load(chapter);
 		ShowPane(PaneType.GameMode, true);
 	}
@@ -352,12 +350,12 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
 		chosenMode = RaceData.current.map.parent;
 
 		ChapterDataManager chapters = DataManager.Instance.chapterDataManager;
-		chosenChapter = chapters.Default;
+		ChapterData chapter = chapters.Default;
 		for(int i = 0; i < chapters.Count; i++)
 		{
 			if(System.Array.IndexOf(chapters[i].gameModes, chosenMode) >= 0)
 			{
-				chosenChapter = chapters[i];
+				chapter = chapters[i];
 			}
 		}
 
@@ -368,7 +366,7 @@ public class MenuControl : MonoBehaviour, IEscapeBackable
 			history.Add(PaneType.ChooseChapter);
 		}
 		history.Add(PaneType.GameMode);
-		gameModePane.Load(chosenChapter);
+		gameModePane.Load(chapter);
 
 		GameModePicked(chosenMode);
 	}
