@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The "Menu" scene and the prefabs the menu spawns. Buttons are named after the method they call
-/// (tap PlayAction) and carry their label as text, so the screen lists "PlayAction: RACE FOR 1";
+/// (tap PlayAction) and carry their label as text, so the screen lists "PlayAction: RACE FOR 2";
 /// every pane has a "Back" button; list entries are named by place or id (Mode1, Map2, Car3,
 /// ShopItem1, Claim1).
 /// </summary>
