@@ -29,6 +29,14 @@ public class PromoPackManager : MonoBehaviour
         return Array.Find(packs, match);
     }
 
+    /// <summary>
+    /// Seconds until the offer of the pack ends, counted from when it was first offered.
+    /// </summary>
+    public int SecondsLeft(PromoPackData pack)
+    {
+        return Mathf.Max(0, PlayerPrefs.GetInt("PromoShown" + pack.id, 0) + pack.durationHours * 3600 - RealTime.Now);
+    }
+
     bool IsOffered(PromoPackData pack)
     {
         CarData car = DataManager.Instance.carDataManager.Find(pack.carId);
@@ -37,10 +45,9 @@ public class PromoPackManager : MonoBehaviour
             return false;
         }
         string shownKey = "PromoShown" + pack.id;
-        int shownTime = PlayerPrefs.GetInt(shownKey, 0);
-        if (shownTime != 0)
+        if (PlayerPrefs.HasKey(shownKey))
         {
-            return RealTime.Now < shownTime + pack.durationHours * 3600;
+            return SecondsLeft(pack) > 0;
         }
         if (!reqs[pack.isStarter ? 0 : 1].AreMet())
         {

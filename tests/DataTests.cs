@@ -36,13 +36,15 @@ public class DataTests
 	public void Job1_StartUpLoadsEverythingAndOpensTheMenu()
 	{
 		Game.Start();
+		Player.Frame();
 		LoadingBar bar = UnityEngine.Object.FindObjectOfType<LoadingBar>();
 		List<float> progress = new List<float>();
+		// The loader waits up to 9 s for an entry ad, which never comes.
 		Player.RunUntil(() =>
 		{
 			progress.Add(bar.tf.localScale.x);
 			return Player.Find("PrivacyPolicy") != null;
-		}, 10f);
+		}, 15f);
 		Assert.True(progress[progress.Count - 1] > progress[0]);
 		Assert.Contains("PRIVACY POLICY", Game.Screen());
 		Assert.Equal("Menu", Application.loadedLevelName);
@@ -51,6 +53,7 @@ public class DataTests
 		Game.Wait(1f);
 		Assert.True(Loader.loaderDone);
 		Assert.False(Loader.IsVisible);
+		Assert.Contains("MainTitle: MAIN MENU", Game.Screen());
 		Assert.Equal(1, SessionInfo.Session);
 		DataManager data = DataManager.Instance;
 		Assert.Equal(4, data.carDataManager.Count);
@@ -398,7 +401,14 @@ public class DataTests
 		Assert.Equal(SpeedDisplayUnits.MPH, Options.SpeedUnits);
 		Assert.Equal(CameraMode.Normal, Options.CameraMode);
 		SystemInfo.supportsAccelerometer = false;
-		Options.Load();
-		Assert.Equal(SteeringMethod.Buttons, Options.SteeringMethod);
+		try
+		{
+			Options.Load();
+			Assert.Equal(SteeringMethod.Buttons, Options.SteeringMethod);
+		}
+		finally
+		{
+			SystemInfo.supportsAccelerometer = true;
+		}
 	}
 }
