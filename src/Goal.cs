@@ -26,15 +26,17 @@ public class Goal
 
     public Reward GetTotalNotEarnedReward()
     {
-        Reward total = new Reward(0, 0, 0);
+        int gold = 0, vip = 0, exp = 0;
         foreach (GoalStep step in steps)
         {
             if (!step.collected)
             {
-                total = new Reward(total.Gold + step.reward.Gold, total.Vip + step.reward.Vip, total.Exp + step.reward.Exp);
+                gold += step.reward.Gold;
+                vip += step.reward.Vip;
+                exp += step.reward.Exp;
             }
         }
-        return total;
+        return new Reward(gold, vip, exp);
     }
 
     /// <summary>
