@@ -52,7 +52,7 @@ public class CarData : MonoBehaviour
 
     public bool CanAutoUnlock(int playerLevel)
     {
-        return !IsUnlocked && unlockCost.HasNoPrices() && playerLevel >= unlockLevel;
+        return !IsUnlocked && unlockLevel >= 0 && playerLevel >= unlockLevel;
     }
 
     public void Unlock()
