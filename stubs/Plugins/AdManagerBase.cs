@@ -18,6 +18,8 @@ namespace MIVEFEN.MoPubLib
             }
         }
 
+        // No ad is ever received or shown here, so only the failure to play and network changes are raised.
+#pragma warning disable CS0067
         public static event Action InterstitialReceivedEvent;
         public static event Action InterstitialExpiredEvent;
         public static event Action InterstitialDismissedEvent;
@@ -26,6 +28,7 @@ namespace MIVEFEN.MoPubLib
         public static event Action RewardedVideoReceiveFailedEvent;
         public static event Action RewardedVideoDismissedEvent;
         public static event Action RewardedVideoShownEvent;
+#pragma warning restore CS0067
         public static event Action RewardedVideoFailedToPlayEvent;
         public static event Action<bool> NetworkStateChangedEvent;
 

@@ -10,7 +10,10 @@ public class Unibiller
     public static event Action<UnibillState> onBillerReady;
     public static event Action<PurchaseEvent> onPurchaseCompleteEvent;
     public static event Action<PurchaseFailedEvent> onPurchaseFailed;
+    // Nothing is ever paid for outside tests, so nothing is refunded.
+#pragma warning disable CS0067
     public static event Action<PurchasableItem> onPurchaseRefunded;
+#pragma warning restore CS0067
     public static event Action<bool> onTransactionsRestored;
 
     static Dictionary<string, PurchasableItem> items = new Dictionary<string, PurchasableItem>();
