@@ -45,7 +45,7 @@ public class PluginTests
 	}
 
 	[Fact]
-	public void Job1_BackKeyAcceptsPrivacyPolicyForGoodAndNoEntryAdIsWaitedFor()
+	public void Job1_BackKeyAcceptsPrivacyPolicyForGoodAndEntryAdIsSkipped()
 	{
 		Game.Start();
 		Assert.True(Player.RunUntil(() => Shows(policyShown), 30), Game.Errors());
