@@ -20,11 +20,13 @@ public class RaceTests
 	/// A fresh start straight into a race of that map with car 1, set up the way the menu sets it up,
 	/// run until the cars are released.
 	/// </summary>
-	static GameController Race(int mode, int map)
+	static GameController Race(int mode, int map, Action setup = null)
 	{
 		Player.Restart();
 		Player.prefsPath = Path.Combine(Path.GetTempPath(), "race-" + Guid.NewGuid().ToString("N") + ".prefs");
 		HostScenes.Register();
+		if (setup != null)
+			setup();
 		MapData mapData = Map(mode, map);
 		mapData.showTutorial = false;
 		RaceData.current = new RaceData(mapData, DataManager.Instance.carDataManager.Find("1"));
@@ -121,6 +123,8 @@ public class RaceTests
 		DriveToFinish();
 
 		RaceData race = RaceData.current;
+		// Each bonus row pays a racer once, however many laps.
+		Assert.Equal(race.map.bonusSet.goldBonus.amount, race.GoldAcquiredByPlayer);
 		Assert.Equal(0, race.GetPlayerResultIndex());
 		Assert.Equal(new[] { 0, 1, 2, 3 }, race.racerResults.Select(r => r.racerID).OrderBy(id => id));
 		Assert.True(race.racerResults.Skip(1).All(r => r.time > race.racerResults[0].time));
@@ -273,6 +277,126 @@ public class RaceTests
 		Game.Wait(0.1f);
 		Assert.Contains("gui: " + gc.cars[1].name, Game.Screen());
 		Assert.Empty(Player.errors);
+	}
+	#endregion
+
+	#region Rules
+	[Fact]
+	public void Rewards_FollowTheGoalStepsReachedAndArePaidOnce()
+	{
+		Player.Restart();
+		Player.prefsPath = Path.Combine(Path.GetTempPath(), "race-" + Guid.NewGuid().ToString("N") + ".prefs");
+		CarData car = DataManager.Instance.carDataManager.Find("1");
+
+		// Second place reaches silver and bronze; once collected only picked-up gold is left.
+		RaceData classic = new RaceData(Map(0, 0), car);
+		classic.RandomRacers();
+		Assert.True(classic.ArePositionsCountedUpwards());
+		classic.SetResult(2, 0, 50);
+		classic.SetResult(0, 1, 55);
+		classic.GoldAcquiredByPlayer = 20;
+		Assert.Equal(1, classic.GetPlayerResultIndex());
+		Assert.Equal(100 + 50 + 20, classic.GetTotalReward().Gold);
+		classic.MarkRewardAsCollected();
+		Assert.Equal(20, classic.GetTotalReward().Gold);
+		classic.racerResults = new RaceResult[classic.RacerCount];
+		classic.SetResult(0, 0, 50);
+		Assert.Equal(150 + 20, classic.GetTotalReward().Gold);
+
+		// A player who left the race earns nothing from the goal.
+		RaceData cancelled = new RaceData(Map(0, 3), car);
+		cancelled.SetCancelled(0, 0);
+		Assert.True(cancelled.GetTotalReward().IsEmpty());
+
+		// Checkpoints passed count against the step values 6, 4 and 2.
+		RaceData checkpoints = new RaceData(Map(0, 2), car);
+		checkpoints.SetResult(0, 0, 4);
+		Assert.Equal(4, checkpoints.racerResults[0].otherGoalCount);
+		Assert.Equal(100 + 50, checkpoints.GetTotalReward().Gold);
+
+		// A lost duel pays nothing; elimination and destruction fill places from the last one up.
+		RaceData duel = new RaceData(Map(0, 1), car);
+		duel.RandomRacers();
+		duel.SetResult(1, 0, 60);
+		duel.SetResult(0, 1, 70);
+		Assert.True(duel.GetTotalReward().IsEmpty());
+		Assert.False(new RaceData(Map(1, 1), car).ArePositionsCountedUpwards());
+		Assert.False(new RaceData(Map(1, 2), car).ArePositionsCountedUpwards());
+	}
+
+	[Fact]
+	public void Timer_FormatsRaceTimes()
+	{
+		Assert.Equal("1:15", Timer.FormatSeconds(75));
+		Assert.Equal("0:05", Timer.FormatSeconds(5));
+		Assert.Equal("1:15.50", Timer.FormatTime(75.5f));
+		Assert.Equal("1:00.00", Timer.FormatTime(59.999f));
+		Assert.Equal("-:--.--", Timer.FormatTime(-1));
+	}
+
+	[Fact]
+	public void ControlButtons_BrakeNitroSteeringButtonsAndTheStuckCarReset()
+	{
+		Race(0, 0, () => Options.SteeringMethod = SteeringMethod.Buttons);
+		Nitro nitro = Player0.GetComponent<Nitro>();
+		Drivetrain dt = Player0.GetComponent<Drivetrain>();
+
+		// Tilt does nothing while steering with buttons; left turns the car left.
+		Player.Tilt(0.5f);
+		Assert.Equal(0, GyroControl.Instance.currentInput);
+		Assert.True(Player.Hold("SteerLeft"));
+		Assert.Equal(-1, GyroControl.Instance.currentInput);
+		Game.Wait(0.6f);
+		Player.Release("SteerLeft");
+		Assert.True(Player0.transform.forward.x < -0.2f);
+		Player0.Reset(Track.points[2], true, false);
+
+		Assert.True(Player.Hold("Nitro"));
+		Game.Wait(1);
+		Assert.True(nitro.on);
+		Assert.True(nitro.TimeLeft < nitro.MaxTime - 0.9f);
+		Player.Release("Nitro");
+		Game.Wait(0.1f);
+		Assert.False(nitro.on);
+
+		// Held brake stops the car; stuck for a while, it is offered the reset onto the path ahead.
+		Assert.True(Player.Hold("Brake"));
+		Game.Wait(1.5f);
+		Assert.True(dt.velo < 2);
+		Assert.Null(Player.Find("ResetAction"));
+		Game.Wait(1.5f);
+		int point = Track.GetNearestPointIndex(Player0.transform.position);
+		Game.Tap("ResetAction");
+		Assert.Equal(point + 3, Track.GetNearestPointIndex(Player0.transform.position));
+		Assert.Null(Player.Find("ResetAction"));
+	}
+
+	[Fact]
+	public void FinishingRules_ThePlayerOutOfTheRaceEndsItInLastPlace()
+	{
+		// Destruction: the player's car destroyed.
+		GameController gc = Race(1, 2);
+		while (gc.cars[0].hitPoints > 0)
+			gc.cars[0].HitReceived(QualityLevel.Med, Car.DamageSource.Track);
+		Game.Wait(0.1f);
+		Assert.Contains("RaceFinished: Destroyed!", Game.Screen());
+		Assert.True(Player.RunUntil(() => RaceData.current.isFinished, 5));
+		Assert.Equal(3, RaceData.current.GetPlayerResultIndex());
+		Assert.True(RaceData.current.racerResults[3].destroyed);
+
+		// Elimination: the player left standing at the start is last when the timer runs out.
+		Race(1, 1);
+		Assert.True(Player.Hold("Brake"));
+		Assert.True(Player.RunUntil(() => OnScreen("RaceFinished: Eliminated!"), 16));
+		Assert.True(Player.RunUntil(() => RaceData.current.isFinished, 5));
+		Assert.Equal(3, RaceData.current.GetPlayerResultIndex());
+
+		// Checkpoints: time runs out before the first checkpoint.
+		Race(0, 2);
+		Assert.True(Player.Hold("Brake"));
+		Assert.True(Player.RunUntil(() => RaceData.current.isFinished, 25));
+		Assert.Equal(0, RaceData.current.racerResults[0].otherGoalCount);
+		Assert.True(RaceData.current.GetTotalReward().IsEmpty());
 	}
 	#endregion
 }
