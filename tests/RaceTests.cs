@@ -132,6 +132,7 @@ public class RaceTests
 		Assert.Equal(300 + race.GoldAcquiredByPlayer, race.GetTotalReward().Gold);
 		Assert.True(Player.RunUntil(() => Application.loadedLevelName == "Menu", 5));
 		Assert.True(RaceData.IsCurrentFinished());
+		Assert.True(Player.errors.Count == 0, Game.Errors());
 	}
 
 	[Fact]
@@ -255,6 +256,7 @@ public class RaceTests
 		Assert.True(Player.RunUntil(() => Application.loadedLevelName == "Menu", 5));
 		Assert.True(RaceData.current.racerResults[3].cancelled);
 		Assert.Equal(0, RaceData.current.racerResults[3].racerID);
+		Assert.True(Player.errors.Count == 0, Game.Errors());
 	}
 
 	[Fact]
