@@ -66,7 +66,7 @@ public class TrackBonusSet : MonoBehaviour
 
     void AddRow(List<BonusRow> wanted, BonusType type, MapBonus bonus)
     {
-        if (bonus != null && bonus.amount > 0)
+        if (bonus.amount > 0)
             wanted.Add(new BonusRow { type = type, amount = bonus.amount, takenBy = new bool[racerCount] });
     }
 
