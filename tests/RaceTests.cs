@@ -337,11 +337,18 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void ControlButtons_BrakeNitroSteeringButtonsAndTheStuckCarReset()
+	public void ControlButtons_UnitsBrakeNitroSteeringButtonsAndTheStuckCarReset()
 	{
-		Race(0, 0, () => Options.SteeringMethod = SteeringMethod.Buttons);
+		Race(0, 0, () =>
+		{
+			Options.SteeringMethod = SteeringMethod.Buttons;
+			Options.SpeedUnits = SpeedDisplayUnits.MPH;
+		});
 		Nitro nitro = Player0.GetComponent<Nitro>();
 		Drivetrain dt = Player0.GetComponent<Drivetrain>();
+		Game.Wait(2);
+		Assert.Contains("SpeedUnits: MPH", Game.Screen());
+		Assert.Contains("Speed: " + (int)(dt.GetDisplaySpeed() / 1.609f), Game.Screen());
 
 		// Tilt does nothing while steering with buttons; left turns the car left.
 		Player.Tilt(0.5f);
