@@ -46,7 +46,7 @@ public class RaceData
         CarDataManager cars = DataManager.Instance.carDataManager;
         DebugMapData map = DebugMapData.Instance;
 
-        MapAICarData[] aiCars = new MapAICarData[Mathf.Max(racerCount - 1, 0)];
+        MapAICarData[] aiCars = new MapAICarData[racerCount - 1];
         for (int i = 0; i < aiCars.Length; i++)
         {
             aiCars[i] = new MapAICarData();
