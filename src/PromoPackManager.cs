@@ -45,10 +45,9 @@ public class PromoPackManager : MonoBehaviour
             return false;
         }
         string shownKey = "PromoShown" + pack.id;
-        int shownTime = PlayerPrefs.GetInt(shownKey, 0);
-        if (shownTime != 0)
+        if (PlayerPrefs.HasKey(shownKey))
         {
-            return RealTime.Now < shownTime + pack.durationHours * 3600;
+            return SecondsLeft(pack) > 0;
         }
         if (!reqs[pack.isStarter ? 0 : 1].AreMet())
         {
