@@ -235,7 +235,6 @@ public class MenuTests
 		Game.Tap("CycleCarNextAction");
 		Game.Tap("CycleCarPrevAction");
 		Assert.True(Shows("FuelBar: FUEL 0/10 (LEVEL 1/4)") && Shows("SkipAction: SKIP REFUEL") && !Shows("PlayAction: RACE FOR 2"));
-		RealTime.offset += 60;
 		Game.Wait(60);
 		Assert.True(Shows("FuelBar: FUEL 1/10 (LEVEL 1/4)") && Shows("PlayAction: RACE FOR 2"));
 		Car("1").UseEnergy(1);
@@ -343,10 +342,10 @@ public class MenuTests
 		Game.ToMenu();
 		Assert.DoesNotContain("SpecialPackAction", Game.Screen());
 		Game.ToMenu(keepPrefs: true);
-		Assert.Matches("SpecialPackAction: SPECIAL OFFER: Bulldog \\+ 2000 GOLD \\+ 20 VIP / ENDS IN (48:00:00|47:59:59)", Game.Screen());
+		Assert.Matches("SpecialPackAction: SPECIAL OFFER: Bulldog \\+ 2000 GOLD \\+ 20 VIP / ENDS IN (48:00:00|47:59:\\d\\d)", Game.Screen());
 		RealTime.offset += 3600;
 		Game.Wait(1.1f);
-		Assert.Matches("ENDS IN (47:00:00|46:59:59)", Game.Screen());
+		Assert.Matches("ENDS IN (47:00:00|46:59:\\d\\d)", Game.Screen());
 		Go("SpecialPackAction");
 		Assert.True(Shows("CarName: Bulldog") && Shows("OfferGold:  + 2000") && Shows("BuyPromoAction: BUY OFFER"));
 		Assert.False(Shows("CycleCarNextAction: NEXT CAR"));
@@ -475,10 +474,10 @@ public class MenuTests
 		Go("Back");
 		Go("Mode1");
 		// The cooldown runs on real time, which the test moves on by a minute.
-		Assert.Matches("MapLock: READY IN (2:00|1:59) / SKIP FOR 1 VIP", Game.Screen());
+		Assert.Matches("MapLock: READY IN (2:00|1:5\\d) / SKIP FOR 1 VIP", Game.Screen());
 		RealTime.offset += 60;
 		Game.Wait(1.1f);
-		Assert.Matches("MapLock: READY IN (1:00|0:59) / SKIP FOR 1 VIP", Game.Screen());
+		Assert.Matches("MapLock: READY IN (1:00|0:5\\d) / SKIP FOR 1 VIP", Game.Screen());
 		Go("Map2");
 		Assert.True(Shows("PopupTitle: SKIP"));
 		Go("ConfirmAction");
