@@ -12,13 +12,17 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		Player.prefsPath = "player.prefs";
+		// A scene other than the Loader starts as Unity's editor plays the open scene, e.g. a track.
+		string scene = "Loader";
 		for (int i = 0; i + 1 < args.Length; i++)
 			if (args[i] == "--prefs")
 				Player.prefsPath = args[++i];
+			else if (args[i] == "--scene")
+				scene = args[++i];
 		Do(() =>
 		{
 			HostScenes.Register();
-			Player.LoadScene("Loader");
+			Player.LoadScene(scene);
 			Player.Run(3f);
 		});
 		string line;

@@ -58,6 +58,7 @@ namespace UnityEngine
 				return prefab;
 			if (!prefabBuilders.TryGetValue(path, out Func<GameObject> build))
 				return null;
+			bool outerMode = assetMode;
 			assetMode = true;
 			try
 			{
@@ -65,7 +66,7 @@ namespace UnityEngine
 			}
 			finally
 			{
-				assetMode = false;
+				assetMode = outerMode;
 			}
 			return prefabs[path] = prefab;
 		}
@@ -333,7 +334,8 @@ namespace UnityEngine
 			foreach (GameObject go in objects)
 				if (!go.destroyed && go.transform.parent == null)
 					Texts(go, lines);
-			lines.AddRange(lastGui);
+			foreach (string text in lastGui)
+				lines.Add(text.Replace("\r", "").Replace("\n", " / "));
 			return lines;
 		}
 
