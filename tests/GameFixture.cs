@@ -14,6 +14,8 @@ public static class Game
 	{
 		string prefs = Player.prefsPath;
 		Player.Restart();
+		// Every start draws the same random numbers, so opponents and their driving repeat.
+		UnityEngine.Random.seed = 1;
 		Player.prefsPath = keepPrefs && prefs != null ? prefs : Path.Combine(Path.GetTempPath(), "race-" + Guid.NewGuid().ToString("N") + ".prefs");
 		HostScenes.Register();
 		Player.LoadScene("Loader");
