@@ -40,6 +40,9 @@ public static class Program
 			{
 				foreach (string text in Player.Screen())
 					Console.WriteLine(text);
+				// The device's notification tray, beside the game's screen.
+				foreach (var notification in Notifications.Scheduled)
+					Console.WriteLine("tray: " + notification.date.ToString("yyyy-MM-dd HH:mm") + " " + notification.androidTitle + " - " + notification.androidMessage);
 				Console.WriteLine("--");
 				continue;
 			}
