@@ -1,10 +1,10 @@
 /// <summary>
-/// Hp and HitPoints both name the fuel tank: the upgrade groups use Hp, the details pane HitPoints.
+/// Hp and HitPoints are one stat, the fuel tank: the upgrade groups say Hp, the details pane HitPoints.
 /// </summary>
 public enum CarStatType
 {
 	Hp,
-	HitPoints,
+	HitPoints = Hp,
 	Acceleration,
 	MaxSpeed,
 	NitroSpeed,
