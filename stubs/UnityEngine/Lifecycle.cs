@@ -221,12 +221,5 @@ namespace UnityEngine
 			}
 		}
 		#endregion
-
-		internal static void Reset()
-		{
-			buildDepth = 0;
-			pendingAwake.Clear();
-			pendingDestroy.Clear();
-		}
 	}
 }

@@ -446,14 +446,5 @@ namespace UnityEngine
 			return true;
 		}
 		#endregion
-
-		internal static void Clear()
-		{
-			colliders.Clear();
-			rayShapes.Clear();
-			ignored.Clear();
-			contacts.Clear();
-			triggers.Clear();
-		}
 	}
 }

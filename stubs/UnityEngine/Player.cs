@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -361,40 +362,16 @@ namespace UnityEngine
 				foreach (Component c in go.components)
 					c.destroyed = true;
 			}
-			objects.Clear();
-			behaviours.Clear();
-			pendingStart.Clear();
-			Lifecycle.Reset();
-			Scheduler.Clear();
-			PhysicsWorld.Clear();
-			scenes.Clear();
-			prefabBuilders.Clear();
-			prefabs.Clear();
-			DefaultLayers();
-			pendingScene = null;
-			pendingOp = null;
-			fixedTimeLeft = 0f;
-			pressedKeys.Clear();
-			Input.keysDown.Clear();
-			Input.keysHeld.Clear();
-			Input.acceleration = new Vector3(0f, 0f, -1f);
-			held = null;
-			lastGui = new List<string>();
-			guiClick = null;
-			errors.Clear();
-			quitRequested = false;
-			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
-			Time.frameCount = 0;
-			Time.timeScale = 1f;
-			Time.fixedDeltaTime = 0.02f;
-			Application.loadedLevelName = "";
-			PlayerPrefs.Unload();
 			ResetStatics();
 		}
 
-		// Every static field of the game's assemblies and of the plugin stand-ins back to its first value.
+		// Every static field of the game's assemblies and of the engine and plugin stand-ins back to its first value,
+		// the engine's first; the host's settings are kept.
 		static void ResetStatics()
 		{
+			string path = prefsPath;
+			bool log = logToConsole;
+			float frame = frameTime;
 			Assembly engine = typeof(Player).Assembly;
 			HashSet<Type> types = new HashSet<Type>();
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
@@ -403,18 +380,15 @@ namespace UnityEngine
 				if (!game && a != engine)
 					continue;
 				foreach (Type t in a.GetTypes())
-				{
-					if (a == engine && (t.Namespace == "UnityEngine" || (t.Namespace ?? "").StartsWith("UnityEngine.")))
-						continue;
 					for (Type b = t; b != null && b != typeof(object); b = b.BaseType)
 						if (!b.ContainsGenericParameters && (b == t || b.IsGenericType))
 							types.Add(b);
-				}
 			}
+			// A type first used here would otherwise run its initializer twice.
 			foreach (Type t in types)
+				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			foreach (Type t in types.OrderBy(x => x.Assembly != engine))
 			{
-				if (t.Namespace == "UnityEngine")
-					continue;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!f.IsLiteral && !f.IsInitOnly)
 						f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
@@ -434,6 +408,9 @@ namespace UnityEngine
 					Report(e);
 				}
 			}
+			prefsPath = path;
+			logToConsole = log;
+			frameTime = frame;
 		}
 		#endregion
 	}

@@ -10,8 +10,6 @@ namespace UnityEngine
 	{
 		static Dictionary<string, object> values;
 
-		internal static void Unload() { values = null; }
-
 		static Dictionary<string, object> Values
 		{
 			get

@@ -144,11 +144,5 @@ namespace UnityEngine
 			}
 			coroutines.RemoveAll(c => c.done || !c.owner);
 		}
-
-		internal static void Clear()
-		{
-			invokes.Clear();
-			coroutines.Clear();
-		}
 	}
 }
