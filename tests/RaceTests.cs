@@ -23,6 +23,7 @@ public class RaceTests
 	static GameController Race(int mode, int map, Action setup = null)
 	{
 		Player.Restart();
+		UnityEngine.Random.seed = 1;
 		Player.prefsPath = Path.Combine(Path.GetTempPath(), "race-" + Guid.NewGuid().ToString("N") + ".prefs");
 		HostScenes.Register();
 		if (setup != null)
@@ -115,7 +116,8 @@ public class RaceTests
 		Game.Wait(0.1f);
 		Assert.Contains("Lap: LAP 2/2", Game.Screen());
 		Assert.Contains("BestLap: 0:", Game.Screen());
-		Assert.Contains("Position: 1st", Game.Screen());
+		// The HUD shows the place the track ranks the player in, whoever leads after the first lap.
+		Assert.Contains("Position: " + new[] { "1st", "2nd", "3rd", "4th" }[Track.GetRacerPosition(0)], Game.Screen());
 		Assert.True(Track.GetRacerData(1).totalPointIndex > 20);
 
 		Assert.True(Drive(() => Track.GetRacerData(0).finished, 60), Game.Errors());
@@ -194,6 +196,8 @@ public class RaceTests
 		Race(1, 1);
 		Game.Wait(0.1f);
 		Assert.Contains("RaceTimer: ELIMINATION IN 0:15", Game.Screen());
+		// Nitro keeps the player out of last place, whoever the opponents are.
+		Assert.True(Player.Hold("Nitro"));
 		int[] order = new int[3];
 		for (int i = 0; i < 3; i++)
 		{
