@@ -9,6 +9,8 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
+	static bool inBackground;
+
 	public static void Main(string[] args)
 	{
 		Player.prefsPath = "player.prefs";
@@ -43,11 +45,15 @@ public static class Program
 				// The device's notification tray, beside the game's screen.
 				foreach (var notification in Notifications.Scheduled)
 					Console.WriteLine("tray: " + notification.date.ToString("yyyy-MM-dd HH:mm") + " " + notification.androidTitle + " - " + notification.androidMessage);
+				if (Unibiller.LastAnswer != null)
+					Console.WriteLine("store: " + Unibiller.LastAnswer);
+				View();
 				Console.WriteLine("--");
 				continue;
 			}
 			Do(() => Command(command, arg, line));
-			Do(() => Player.Run(0.1f));
+			if (!inBackground)
+				Do(() => Player.Run(0.1f));
 		}
 		Do(() =>
 		{
@@ -60,6 +66,11 @@ public static class Program
 	{
 		float number;
 		KeyCode key;
+		if (inBackground && command != "resume" && command != "wait")
+		{
+			Console.WriteLine("the app is in the background: resume first");
+			return;
+		}
 		switch (command)
 		{
 			case "tap":
@@ -73,13 +84,21 @@ public static class Program
 				Player.Tilt(number);
 				return;
 			case "wait" when float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number):
-				Player.Run(number);
+				if (inBackground)
+					Player.PassTimeInBackground(number);
+				else
+					Player.Run(number);
 				return;
 			case "pause":
 			case "resume":
-				// The app goes to the background or comes back, as a phone's home button does.
-				Player.SendApplicationFocus(command == "resume");
-				Player.SendApplicationPause(command == "pause");
+				// The app goes to the background, where no frame runs, or comes back, as a phone's
+				// home button does.
+				if (inBackground != (command == "pause"))
+				{
+					inBackground = command == "pause";
+					Player.SendApplicationFocus(!inBackground);
+					Player.SendApplicationPause(inBackground);
+				}
 				return;
 			case "key" when Enum.TryParse(arg, true, out key):
 				Player.Key(key);
@@ -88,6 +107,23 @@ public static class Program
 				Console.WriteLine("unknown command: " + line);
 				return;
 		}
+	}
+
+	// The race as the player would see it: where the road runs and where it bends next.
+	static void View()
+	{
+		TrackController track = TrackController.instance;
+		if (track == null || track.racerDatas == null || GameController.instance == null)
+			return;
+		TrackController.RacerData racer = track.GetRacerData(0);
+		Transform point = track.points[racer.pointIndex];
+		Transform ahead = track.points[(racer.pointIndex + 3) % track.points.Length];
+		float road = Mathf.DeltaAngle(GameController.instance.cars[0].transform.eulerAngles.y, point.eulerAngles.y);
+		float bend = Mathf.DeltaAngle(point.eulerAngles.y, ahead.eulerAngles.y);
+		Console.WriteLine(string.Format(CultureInfo.InvariantCulture,
+			"view: road {0:0} deg {1} of your heading, you are {2:0.0} m {3} of its middle, bend ahead {4:0} deg {5}",
+			Mathf.Abs(road), road < 0 ? "left" : "right", Mathf.Abs(racer.offsetFromPath), racer.offsetFromPath < 0 ? "left" : "right",
+			Mathf.Abs(bend), bend < 0 ? "left" : "right"));
 	}
 
 	// Runs a step of the game; whatever the game threw is printed and the game goes on.

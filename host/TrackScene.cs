@@ -239,17 +239,17 @@ public static class TrackScene
 		ui.raceFinishedOverlay.display = ui.raceFinishedOverlay.GetComponent<TextMesh>();
 		ui.raceFinishedOverlay.gameObject.SetActive(false);
 
-		ui.menuButton = Build.Button<Button>(u, ui, "PauseAction").gameObject;
+		ui.menuButton = Btn(u, ui, "PauseAction", "PAUSE").gameObject;
 		ui.pauseWindow = Build.Go("PauseWindow", u);
 		Build.Text("Paused", ui.pauseWindow.transform, "PAUSED");
-		Build.Button<Button>(ui.pauseWindow.transform, ui, "ResumeAction");
-		Build.Button<Button>(ui.pauseWindow.transform, ui, "MenuAction");
-		Build.Button<Button>(ui.pauseWindow.transform, ui, "ChangeCamAction");
+		Btn(ui.pauseWindow.transform, ui, "ResumeAction", "RESUME");
+		Btn(ui.pauseWindow.transform, ui, "MenuAction", "MENU");
+		Btn(ui.pauseWindow.transform, ui, "ChangeCamAction", "CAMERA");
 		ui.pauseWindow.SetActive(false);
 
 		gc.TutorialPage = Build.Go("TutorialPage", u);
 		Build.Text("Tutorial", gc.TutorialPage.transform, "TILT TO STEER, HOLD NITRO TO BOOST, HOLD BRAKE TO SLOW DOWN");
-		Build.Button<Button>(gc.TutorialPage.transform, gc, "StartRaceAfterTutorial");
+		Btn(gc.TutorialPage.transform, gc, "StartRaceAfterTutorial", "START");
 		gc.TutorialPage.SetActive(false);
 	}
 
@@ -277,7 +277,7 @@ public static class TrackScene
 		hud.messageDisplay = Build.Text("Message", h);
 		hud.goldDisplay = Build.Text("Gold", h);
 		hud.raceTimerDisplay = Build.Text("RaceTimer", h);
-		hud.resetButton = Build.Button<Button>(h, hud, "ResetAction").gameObject;
+		hud.resetButton = Btn(h, hud, "ResetAction", "RESET").gameObject;
 		return hud;
 	}
 
@@ -285,6 +285,17 @@ public static class TrackScene
 	{
 		ControlButtons.HoldButton button = Build.Add<ControlButtons.HoldButton>(name, parent);
 		button.gameObject.AddComponent<BoxCollider>();
+		button.gameObject.AddComponent<TextMesh>().text = name.ToUpperInvariant();
+		return button;
+	}
+
+	/// <summary>
+	/// A race button showing its label.
+	/// </summary>
+	static Button Btn(Transform parent, MonoBehaviour control, string method, string label)
+	{
+		Button button = Build.Button<Button>(parent, control, method);
+		button.gameObject.AddComponent<TextMesh>().text = label;
 		return button;
 	}
 

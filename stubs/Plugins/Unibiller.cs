@@ -21,6 +21,11 @@ public class Unibiller
     static int transactions;
 
     /// <summary>
+    /// What the store's own dialog said last, for the host's screen.
+    /// </summary>
+    public static string LastAnswer { get; private set; }
+
+    /// <summary>
     /// Tests only: purchases answer paid from now on.
     /// </summary>
     public static void SetPaidForTests(bool paid)
@@ -62,6 +67,7 @@ public class Unibiller
     public static void initiatePurchase(string purchasableId, string developerPayload)
     {
         PurchasableItem item = GetPurchasableItemById(purchasableId) ?? new PurchasableItem(purchasableId, string.Empty);
+        LastAnswer = item.Id + " " + item.localizedPriceString + (paidForTests ? ": PAID" : ": PAYMENT NOT MADE");
         if (paidForTests)
         {
             transactions++;
@@ -85,6 +91,7 @@ public class Unibiller
     /// </summary>
     public static void restoreTransactions()
     {
+        LastAnswer = "NOTHING TO RESTORE";
         if (onTransactionsRestored != null)
             onTransactionsRestored(true);
     }

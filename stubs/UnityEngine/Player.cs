@@ -140,6 +140,14 @@ namespace UnityEngine
 		#endregion
 
 		#region Frames
+		/// <summary>
+		/// Time passing with the app in the background: the clock moves on, no frame runs.
+		/// </summary>
+		public static void PassTimeInBackground(float seconds)
+		{
+			Time.realtimeSinceStartup += seconds;
+		}
+
 		public static void Frame()
 		{
 			Time.frameCount++;
@@ -274,9 +282,11 @@ namespace UnityEngine
 				SendMouse(go, "OnMouseUpAsButton");
 				return true;
 			}
-			if (!lastGui.Contains("gui button: " + name))
+			// GUI labels print on one line, so the name is matched as printed.
+			string label = lastGui.Find(text => OneLine(text) == "gui button: " + name);
+			if (label == null)
 				return false;
-			guiClick = name;
+			guiClick = label.Substring("gui button: ".Length);
 			return true;
 		}
 
@@ -336,8 +346,13 @@ namespace UnityEngine
 				if (!go.destroyed && go.transform.parent == null)
 					Texts(go, lines);
 			foreach (string text in lastGui)
-				lines.Add(text.Replace("\r", "").Replace("\n", " / "));
+				lines.Add(OneLine(text));
 			return lines;
+		}
+
+		static string OneLine(string text)
+		{
+			return text.Replace("\r", "").Replace("\n", " / ");
 		}
 
 		static void Texts(GameObject go, List<string> lines)
@@ -347,7 +362,7 @@ namespace UnityEngine
 			TextMesh tm = go.GetComponent<TextMesh>();
 			Renderer r = go.GetComponent<Renderer>();
 			if (tm != null && !string.IsNullOrEmpty(tm.text) && (r == null || r.enabled))
-				lines.Add(go.name + ": " + tm.text.Replace("\r", "").Replace("\n", " / "));
+				lines.Add(go.name + ": " + OneLine(tm.text));
 			foreach (Transform child in go.transform.children)
 				Texts(child.go, lines);
 		}
