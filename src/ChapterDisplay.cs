@@ -15,6 +15,7 @@ public class ChapterDisplay : MonoBehaviour
 		this.pane = pane;
 		this.chapterData = chapterData;
 		scrollList.AddElement(transform);
+		Refresh();
 	}
 
 	public void Refresh()
