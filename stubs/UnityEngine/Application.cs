@@ -9,7 +9,6 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string loadedLevelName { get; internal set; } = "";
 
-		public static void LoadLevel(string name) { Player.QueueLoad(name, null); }
 
 		public static AsyncOperation LoadLevelAsync(string name)
 		{

@@ -6,7 +6,6 @@ namespace UnityEngine
 	public sealed class Debug
 	{
 		public static void Log(object message) { Write("", message); }
-		public static void LogWarning(object message) { Write("warning: ", message); }
 		public static void LogError(object message) { Write("error: ", message); }
 
 		static void Write(string kind, object message)

@@ -23,7 +23,6 @@ namespace UnityEngine
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
 		public bool HasProperty(string propertyName)
 		{
@@ -35,6 +34,5 @@ namespace UnityEngine
 		public void SetColor(string propertyName, Color value) { props[propertyName] = value; }
 		public Color GetColor(string propertyName) { return props.TryGetValue(propertyName, out object v) && v is Color c ? c : Color.white; }
 		public void SetTexture(string propertyName, Texture value) { props[propertyName] = value; }
-		public Texture GetTexture(string propertyName) { return props.TryGetValue(propertyName, out object v) ? v as Texture : null; }
 	}
 }

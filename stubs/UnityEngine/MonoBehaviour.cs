@@ -17,16 +17,7 @@ namespace UnityEngine
 
 		public void CancelInvoke() { Scheduler.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Scheduler.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Scheduler.IsInvoking(this, methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Scheduler.StartCoroutine(this, routine); }
-
-		public Coroutine StartCoroutine(string methodName)
-		{
-			MethodInfo m = Lifecycle.FindMethod(GetType(), methodName, 0);
-			return StartCoroutine((IEnumerator)m.Invoke(this, null));
-		}
-
-		public void StopAllCoroutines() { Scheduler.StopCoroutines(this); }
 	}
 }

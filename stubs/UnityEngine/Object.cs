@@ -18,7 +18,6 @@ namespace UnityEngine
 			set { if (this is Component c && c.go != null) c.go.name = value; else objectName = value; }
 		}
 
-		public int GetInstanceID() { return id; }
 
 		public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 

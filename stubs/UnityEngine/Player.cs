@@ -251,7 +251,6 @@ namespace UnityEngine
 		#endregion
 
 		#region Objects and input
-		public static IEnumerable<GameObject> Objects() { return objects.Where(o => !o.destroyed).ToList(); }
 
 		public static GameObject Find(string name)
 		{

@@ -18,9 +18,7 @@ namespace UnityEngine
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
 		public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { sleeping = false; }
 
-		public void MovePosition(Vector3 position) { transform.position = position; }
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 

@@ -32,11 +32,6 @@ namespace UnityEngine
 			invokes.RemoveAll(i => i.owner == (object)mb && (method == null || i.method == method));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour mb, string method)
-		{
-			return invokes.Exists(i => i.owner == (object)mb && i.method == method);
-		}
-
 		internal static void RunInvokes()
 		{
 			foreach (Invocation inv in invokes.ToArray())
