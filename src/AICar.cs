@@ -36,12 +36,12 @@ public class AICar : MonoBehaviour
     private int nextPathIndex = 2;
 
     // Universal Stuff
-    private readonly int carMask = 1 << LayerMask.NameToLayer("Car");
+    private int carMask;
     /// <summary>
     /// Obstacle rays see other cars and moving track objects; the player side checks use only the
     /// car layer.
     /// </summary>
-    private readonly int obstacleMask = 1 << LayerMask.NameToLayer("Car") | 1 << LayerMask.NameToLayer("TrackMovingObjects");
+    private int obstacleMask;
 
     private Transform tf;
     private Car car;
@@ -84,6 +84,8 @@ public class AICar : MonoBehaviour
     private void Awake()
     {
         tf = transform;
+        carMask = 1 << LayerMask.NameToLayer("Car");
+        obstacleMask = 1 << LayerMask.NameToLayer("Car") | 1 << LayerMask.NameToLayer("TrackMovingObjects");
     }
 
     private void Start()
@@ -505,6 +507,10 @@ public class AICar : MonoBehaviour
     private void OnDestroy()
     {
         GameController.RaceStartedEvent -= RaceStarted;
+        if (mainWayPoint)
+            Destroy(mainWayPoint.gameObject);
+        if (steerWayPoint)
+            Destroy(steerWayPoint.gameObject);
     }
 
     private int Sign(float val)

@@ -136,8 +136,8 @@ public class AIManager : MonoBehaviour
         if (racerCount > 1)
         {
             int laneInterval = lanes.Count / racerCount;
-            // For racerId 0 this indexes lanes.Count when the count divides evenly.
-            return lanes[laneInterval * (racerCount - racerId)];
+            // Racer 0 wraps round to lane 0, as it does with four racers.
+            return lanes[laneInterval * (racerCount - racerId) % lanes.Count];
         }
 
         return lanes[lanes.Count / 2];
@@ -151,8 +151,7 @@ public class AIManager : MonoBehaviour
             currentLane.Unoccupy();
             int laneMinIndex = -1;
             int laneMaxIndex = lanes.Count;
-            // Stops before index 0, so an occupied lane 0 never bounds the range.
-            for (int i = currentLane.index - 1; i > 0; i--)
+            for (int i = currentLane.index - 1; i >= 0; i--)
             {
                 if (lanes[i].IsOccupied())
                 {

@@ -15,7 +15,11 @@ public class ButtonShineAnimation : MonoBehaviour
 	public void Shine()
 	{
 		if(!gameObject.activeInHierarchy) return;
-		matBefore = display.sharedMaterial;
+		// A shine still running keeps the material from before it.
+		if(display.sharedMaterial != mat)
+			matBefore = display.sharedMaterial;
+		if(mat)
+			Destroy(mat);
 		
 		mat = new Material(ProjectMaterials.spriteShine);
 		display.material = mat;

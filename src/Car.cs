@@ -88,9 +88,8 @@ public class Car : MonoBehaviour
 		if (angleAbs > 3)
 		{
 			// Angles between 3 and 5 still shake, because the clamp lifts them to 5. For example,
-			// angle 7 at speed 30 gives 0.7 * 1.0 = 0.7. Negative angles also clamp up to 5, so
-			// they shake as much as an angle of 5.
-			float factor = ((Mathf.Clamp(angle, 5, 10) / 10.0f) * (Mathf.Clamp(speed, 5, 20) / 20.0f));
+			// angle 7 (or -7) at speed 30 gives 0.7 * 1.0 = 0.7.
+			float factor = ((Mathf.Clamp(angleAbs, 5, 10) / 10.0f) * (Mathf.Clamp(speed, 5, 20) / 20.0f));
 			FollowCamera.instance.ShakeForTarget(id, factor);
 		}
 	}
@@ -248,9 +247,9 @@ public class Car : MonoBehaviour
 
 	public void Stop()
 	{
-		rigidbody.isKinematic = true;
-		// The velocity is read after isKinematic is set, and Resume restores it.
+		// The velocity is read before the body turns kinematic, and Resume restores it.
 		savedVelocity = rigidbody.velocity;
+		rigidbody.isKinematic = true;
 		dt.enabled = false;
 	}
 

@@ -41,7 +41,7 @@ public class CarDetailsLock : MonoBehaviour
 		
 		if(upgradeSecondsToGo > 0)
 		{
-			if(repairSecondsToGo > 0)
+			if(timeString.Length > 0)
 			{
 				timeString += " , Upgrading: " + Helper.SecondsToTimeString(upgradeSecondsToGo);
 			}

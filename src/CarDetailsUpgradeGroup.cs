@@ -187,7 +187,7 @@ public class CarDetailsUpgradeGroup : MonoBehaviour
 		secondsToGo = seconds;
 		Tick();
 		this.ReinvokeRepeating(Tick, 1,1);
-		this.Reinvoke(Refresh, secondsToGo + 1);
+		this.Reinvoke(Refresh, seconds + 1);
 	}
 
 	private void Tick()

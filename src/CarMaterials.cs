@@ -27,7 +27,18 @@ public class CarMaterials : MonoBehaviour
 	void Awake()
 	{
 		if (lightsRenderer)
+		{
 			lightsMat = lightsRenderer.material;
+			lightsColor = lightsMat.GetColor("_TintColor");
+		}
+	}
+
+	void OnDestroy()
+	{
+		foreach (Material copyMat in matDict.Values)
+			Destroy(copyMat);
+		if (lightsMat)
+			Destroy(lightsMat);
 	}
 
 	#endregion

@@ -5,6 +5,7 @@ public class CarSoundSource : MonoBehaviour
 	public AudioSource source;
 
 	float baseVolume = 1.0f;
+	float volume = 1.0f;
 
 	bool isPaused;
 
@@ -22,10 +23,10 @@ public class CarSoundSource : MonoBehaviour
 	#region Properties
 	public float Volume
 	{
-		get { return source.volume; }
-		// The value is scaled by the base volume and the global option, then clamped. Because the
-		// getter returns the scaled volume, feeding it back into the setter scales it again.
-		set { source.volume = Mathf.Clamp01(baseVolume * value * Options.SoundVolume); }
+		get { return volume; }
+		// The value is scaled by the base volume and the global option, then clamped. The getter
+		// returns the value as set, so feeding it back into the setter keeps the same loudness.
+		set { volume = value; source.volume = Mathf.Clamp01(baseVolume * value * Options.SoundVolume); }
 	}
 
 	public bool Looping

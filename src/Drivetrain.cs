@@ -193,6 +193,7 @@ public class Drivetrain : MonoBehaviour
             AddPlayerController();
 
             forcedSpeedLimit = speedLimit;
+            RecalcSpeedLimits();
         }
         else if (!shouldBePlayer)
         {
@@ -437,8 +438,9 @@ public class Drivetrain : MonoBehaviour
             steeringAngle *= (driftMaxSteerFactor - 1) * driftFactor + 1;
             float angle = Mathf.Abs(Vector3Helper.AngleSigned(sensors.groundCross, rb.velocity, sensors.groundNormal));
             // Dividing here and multiplying by lowSpeedFactor again at the end leaves drift
-            // steering at half strength, whatever the speed.
-            steeringAngle /= 2f * lowSpeedFactor;
+            // steering at half strength, whatever the speed; a stationary car does not turn.
+            if (lowSpeedFactor > 0)
+                steeringAngle /= 2f * lowSpeedFactor;
 
             if (angle < 45)
             {
@@ -979,15 +981,10 @@ public class Drivetrain : MonoBehaviour
 
     private void OnCollisionExit(Collision collInfo)
     {
-        for (int i = 0; i < collInfo.contacts.Length; i++)
+        // An exit carries no contacts, so the wall is told by the collider left.
+        if (collInfo.collider.CompareTag("Walls"))
         {
-            ContactPoint contact = collInfo.contacts[i];
-
-            if (contact.otherCollider.CompareTag("Walls") || contact.thisCollider.CompareTag("Walls"))
-            {
-                StoppedCollidingWithWall();
-                break;
-            }
+            StoppedCollidingWithWall();
         }
     }
 

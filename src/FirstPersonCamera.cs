@@ -69,6 +69,7 @@ public class FirstPersonCamera : MonoBehaviour
     {
         transform.parent = target.fppCameraAnchor;
         transform.ResetLocal();
+        currentRollRotation = 0;
     }
 
     void LateUpdate()

@@ -104,6 +104,7 @@ public class FollowCamera : MonoBehaviour
         camTransform = camTf;
         camTransform.gameObject.SetActive(true);
 
+        ampColor = camTransform.GetComponent<AmplifyColorEffect>();
         cam = camTransform.GetComponent<GenericCamera>() as ICamera;
         if (cam == null)
             cam = camTransform.GetComponent<CompositeCamera>();
@@ -315,8 +316,7 @@ public class FollowCamera : MonoBehaviour
                 nitroOn = false;
             }
 
-            // static movement for dynamic effects
-            camTransform.localPosition = basePosition;
+            camTransform.localPosition = camPos;
 
             currentAngle = Mathf.LerpAngle(currentAngle, targetAngle, Time.deltaTime * 2);
 

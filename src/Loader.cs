@@ -181,6 +181,12 @@ public class Loader : MonoBehaviour, IEscapeBackable
         Destroy(gameObject);
     }
     
+    void OnDestroy()
+    {
+        AdManager.InterstitialReceiveFailed -= InterstitialReceiveFailed;
+        PrivacyPolicy.onClosed -= PrivacyPolicyClosed;
+    }
+
 	void PrivacyPolicyClosed (bool obj)
 	{
 		privacyPolicyClosed = true;
@@ -206,6 +212,7 @@ public class Loader : MonoBehaviour, IEscapeBackable
     private void InterstitialReceiveFailed()
     {
         skipEntryInterstitial = true;
+        isWaitingForInterstitial = false;
         AdManager.InterstitialReceiveFailed -= InterstitialReceiveFailed;
     }
 

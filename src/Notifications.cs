@@ -49,6 +49,7 @@ public class Notifications : NotificationsBase<Notifications> {
 
             // Schedules reminders right away the first time permission is asked.
             SetReminderNotifs ();
+            notifsSet = true;
         }
     }
 

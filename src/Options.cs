@@ -227,6 +227,7 @@ public static class Options {
         
         cameraMode = defaultCameraMode;
         speedUnits = defaultSpeedUnits;
+        gyroSensitivity = defaultGyroSensitivity;
     }
 
     public static void Load()

@@ -47,7 +47,7 @@ public class PositionDisplay : MonoBehaviour {
         if (currentTime < time) {
             // easeInSine goes from 1.5 down to 1 over half a second; with start 1.5 and end 1 at
             // t=0 the factor is 1.5, at t=1 it is 1.
-            transform.localScale = baseScale * easeInSine(fromScale.x, baseScale.x, currentTime / time);
+            transform.localScale = baseScale * easeInSine(1.5f, 1f, currentTime / time);
             currentTime += Time.deltaTime;
         }
         else {

@@ -178,6 +178,9 @@ public class ResultsPane : Pane
 
     protected override void Back()
     {
+        // Back runs once; a second Continue or a later PrepareToHide would claim again.
+        if (rewardsClaimed)
+            return;
         rewardsClaimed = true;
 
         // Subscribed before the check so an ad that closes at once still reaches AfterAd.

@@ -80,9 +80,10 @@ public class SparkController : MonoBehaviour
 
     void OnCollisionExit(Collision collInfo)
     {
-        if (collInfo.contacts.Length > 0)
+        // An exit carries no contacts, so the material is read from the collider left.
+        if (collInfo.collider)
         {
-            PhysicMaterial hitMaterial = collInfo.contacts[0].otherCollider.sharedMaterial;
+            PhysicMaterial hitMaterial = collInfo.collider.sharedMaterial;
 
             if (hitMaterial == wallMaterial || hitMaterial == carMaterial)
             {

@@ -17,7 +17,7 @@ public static class SpeedCalcHelper
 
 	private static float GetFactor(float[] factorTable, float inputVal)
 	{
-		int indexRight = factorTable.Length - 2;
+		int indexRight = factorTable.Length;
 		for (int index = 0; index < factorTable.Length / 2; ++index)
 		{
 			if ((double) factorTable[index * 2] > (double) inputVal)
@@ -28,7 +28,7 @@ public static class SpeedCalcHelper
 		}
 		if (indexRight == 0)
 			return factorTable[1];
-		if (indexRight == factorTable.Length - 2)
+		if (indexRight == factorTable.Length)
 			return factorTable[factorTable.Length - 1];
 
 		float percent = (factorTable[indexRight] - inputVal)/(factorTable[indexRight] - factorTable[indexRight - 2]);

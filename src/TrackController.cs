@@ -918,7 +918,8 @@ public class TrackController : MonoBehaviour
     public bool HasPlayerBarelyWon()
     {
         // Compares the player with racer 1 only.
-        return racerDatas[0].GetTotalTime() - racerDatas[1].GetTotalTime() < 1;
+        float margin = racerDatas[1].GetTotalTime() - racerDatas[0].GetTotalTime();
+        return margin > 0 && margin < 1;
     }
 
     [Serializable]

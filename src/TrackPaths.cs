@@ -53,14 +53,14 @@ public class TrackPaths : MonoBehaviour
                     Array.Reverse(partPoints);
                 }
 
-                mainPointList.AddRange(partPoints);
-
                 if (mainPointList.Count > 0 && partPoints.Length > 0)
                 {
-                    // Runs after AddRange, so for a part with more than one point it turns that
-                    // part's last point towards its own first point.
+                    // Runs before AddRange, so it turns the previous part's last point towards
+                    // this part's first point.
                     mainPointList[mainPointList.Count - 1].LookAt(partPoints[0]);
                 }
+
+                mainPointList.AddRange(partPoints);
 
                 paths[pathIndex].Toggle(true);
                 unTouchedBits.Remove(pathIndex);

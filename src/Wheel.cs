@@ -48,6 +48,7 @@ public class Wheel : MonoBehaviour {
 	{
 		skids = skid;
 		skidEnabled = true;
+		lastSkid = -1;
 	}
 
 	public void RemoveSkid()
@@ -73,7 +74,11 @@ public class Wheel : MonoBehaviour {
             groundNormal = wheelHit.normal;
         }
         else
+        {
+            // A mark after the wheel lands starts a new strip.
+            lastSkid = -1;
             HeightResetUpdate(); 
+        }
 	}
 
 	public void HeightResetUpdate()

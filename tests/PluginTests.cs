@@ -80,6 +80,10 @@ public class PluginTests
 		Notifications.Instance.AskForNotifs();
 		Notifications.Instance.AskForNotifs();
 		Assert.Equal(2, Notifications.Scheduled.Count);
+		Player.SendApplicationPause(true);
+		Assert.Equal(2, Notifications.Scheduled.Count);
+		Player.SendApplicationPause(false);
+		Assert.Empty(Notifications.Scheduled);
 		Relaunch();
 		Assert.Empty(Notifications.Scheduled);
 		Notifications.Instance.AskForNotifs();

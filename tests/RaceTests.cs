@@ -155,6 +155,8 @@ public class RaceTests
 		Assert.Equal(1, RaceData.current.racerResults[0].racerID);
 		Assert.Equal(1, RaceData.current.GetPlayerResultIndex());
 		Assert.Equal(RaceData.current.GoldAcquiredByPlayer, RaceData.current.GetTotalReward().Gold);
+		// With two racers the player's car, driven by the AI, takes lane 0.
+		Assert.Equal(0, AIManager.instance.OccupyRandomLane(null, 0).index);
 	}
 
 	[Fact]
@@ -382,6 +384,88 @@ public class RaceTests
 		Game.Tap("ResetAction");
 		Assert.Equal(point + 3, Track.GetNearestPointIndex(Player0.transform.position));
 		Assert.Null(Player.Find("ResetAction"));
+	}
+
+	[Fact]
+	public void CarFeedback_CameraShakesBrakeLightsKeepTheirTintNitroSoundFadesAndTheCarRecoversFromAWall()
+	{
+		Race(0, 0);
+		Drivetrain dt = Player0.GetComponent<Drivetrain>();
+		Game.Wait(1);
+		float startSpeed = dt.velo;
+		FollowCamera.instance.Shake();
+		Game.Wait(0.1f);
+		Assert.NotEqual(FollowCamera.instance.basePosition, FollowCamera.instance.camTransform.localPosition);
+
+		Assert.True(Player.Hold("Brake"));
+		Game.Wait(0.2f);
+		CarMaterials materials = Player0.GetComponent<CarMaterials>();
+		Assert.Equal(new Color(1, 1, 1, materials.brakeLightsAlpha), materials.lightsRenderer.material.GetColor("_TintColor"));
+		Player.Release("Brake");
+
+		// The nitro start sound fades in, then out, with no jump in loudness.
+		CarSoundSource start = Player0.GetComponentInChildren<CarNitroSoundSource>().start;
+		Assert.True(Player.Hold("Nitro"));
+		Game.Wait(0.1f);
+		float volume = start.source.volume, maxDrop = 0;
+		Player.RunUntil(() =>
+		{
+			maxDrop = Mathf.Max(maxDrop, volume - start.source.volume);
+			volume = start.source.volume;
+			return false;
+		}, 2);
+		Player.Release("Nitro");
+		Assert.True(maxDrop < 0.1f, "volume dropped by " + maxDrop);
+
+		// Off the wall, the car accelerates at its full rate again.
+		Player.Tilt(1);
+		Assert.True(Player.RunUntil(() => Track.points[Track.GetNearestPointIndex(Player0.transform.position)].InverseTransformPoint(Player0.transform.position).x > 6.5f, 10));
+		Game.Wait(0.5f);
+		Player.Tilt(0);
+		Player0.Reset(Track.points[Track.GetRacerPointIndex(0) + 3], false);
+		Game.Wait(1);
+		Assert.True(dt.velo > startSpeed / 2, "speed " + dt.velo);
+		Assert.True(Player.errors.Count == 0, Game.Errors());
+	}
+
+	[Fact]
+	public void TrackAndHudRules_PathPartsJoinSpeedFactorsInterpolateAndThePositionPopsFromItsOwnScale()
+	{
+		Player.Restart();
+		Player.prefsPath = Path.Combine(Path.GetTempPath(), "race-" + Guid.NewGuid().ToString("N") + ".prefs");
+
+		// Each part's last point faces the next part's first point.
+		TrackPaths paths = new GameObject("Paths").AddComponent<TrackPaths>();
+		paths.paths = new TrackPath[2];
+		for (int p = 0; p < 2; p++)
+		{
+			paths.paths[p] = new GameObject("Path" + p).AddComponent<TrackPath>();
+			paths.paths[p].points = Enumerable.Range(0, 3).Select(i => new GameObject("P").transform).ToArray();
+			for (int i = 0; i < 3; i++)
+				paths.paths[p].points[i].position = new Vector3(0, 0, 10 * (3 * p + i));
+		}
+		TrackPaths.TrackPathVariant variant = new TrackPaths.TrackPathVariant { collidersIndices = new int[0], reverseArrowIndices = new int[0] };
+		variant.pathParts = new[] { new TrackPaths.TrackPathVariantPart { index = 1 }, new TrackPaths.TrackPathVariantPart { index = 2 } };
+		paths.pathVariants = new[] { variant };
+		paths.Setup(0);
+		Assert.Equal(6, paths.GetPoints().Length);
+		Assert.True(paths.GetPoints()[2].forward.z > 0.99f);
+		Assert.True(paths.GetPoints()[5].forward.z < -0.99f);
+
+		// Between the last two keys the factor is interpolated.
+		Assert.Equal(1.4348f, SpeedCalcHelper.GetSpeedLimitFactor(125), 3);
+		Assert.Equal(1.532258f, SpeedCalcHelper.GetSpeedLimitFactor(140), 5);
+
+		// The pop starts at half as big again as the resting scale and settles back on it.
+		PositionDisplay position = new GameObject("Position").AddComponent<PositionDisplay>();
+		position.display = position.gameObject.AddComponent<TextMesh>();
+		position.transform.localScale = Vector3.one * 2;
+		position.Init(4);
+		position.Set(1);
+		Game.Wait(0.05f);
+		Assert.InRange(position.transform.localScale.x, 2.9f, 3f);
+		Game.Wait(1);
+		Assert.Equal(Vector3.one * 2, position.transform.localScale);
 	}
 
 	[Fact]

@@ -217,13 +217,13 @@ namespace UnityEngine
 			if (!self)
 				return;
 			Rigidbody mine = self.attachedRigidbody;
-			// An exit carries the last contact too, as Unity 4 gives it.
+			// An exit carries no contacts, as in Unity.
 			Collision collision = new Collision
 			{
 				rigidbody = other ? other.attachedRigidbody : null,
 				collider = other,
 				relativeVelocity = relativeVelocity,
-				contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } }
+				contacts = message == "OnCollisionExit" ? new ContactPoint[0] : new[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } }
 			};
 			Deliver(self, mine, message, collision);
 		}
