@@ -113,7 +113,7 @@ public class Loader : MonoBehaviour, IEscapeBackable
     
     IEnumerator Load()
     {
-        isWaitingForInterstitial = ShouldWaitForAd();
+        isWaitingForInterstitial = ShouldWaitForAd() && !skipEntryInterstitial;
         var asyncOp = Application.LoadLevelAsync( "Menu" );
         while (!asyncOp.isDone || isWaitingForInterstitial)
         {
