@@ -33,7 +33,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job1_StartUpLoadsEverythingAndOpensTheMenu()
+	public void StartUpLoadsEverythingAndOpensTheMenu()
 	{
 		Game.Start();
 		Player.Frame();
@@ -65,7 +65,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job4_ProfileGainsLevelsAndIsSavedAcrossRestarts()
+	public void ProfileGainsLevelsAndIsSavedAcrossRestarts()
 	{
 		Boot();
 		Assert.Equal(new[] { 1000, 10, 0, 0 }, new[] { PlayerData.Gold, PlayerData.Vip, PlayerData.Xp, PlayerData.Level });

@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs that run through the plugin stand-ins: start-up's privacy policy and entry ad (1), the store (11),
-/// the rating prompt (22) and the reminders (23). The shop's taps and the prompt's High answer after the
+/// Jobs that run through the plugin stand-ins: start-up's privacy policy and entry ad, the store,
+/// the rating prompt and the reminders. The shop's taps and the prompt's High answer after the
 /// results are played in MenuTests.
 /// </summary>
 public class PluginTests
@@ -45,7 +45,7 @@ public class PluginTests
 	}
 
 	[Fact]
-	public void Job1_BackKeyAcceptsPrivacyPolicyForGoodAndEntryAdIsSkipped()
+	public void BackKeyAcceptsPrivacyPolicyForGoodAndEntryAdIsSkipped()
 	{
 		Game.Start();
 		Assert.True(Player.RunUntil(() => Shows(policyShown), 30), Game.Errors());
@@ -62,7 +62,7 @@ public class PluginTests
 	}
 
 	[Fact]
-	public void Job23_RemindersScheduledOnPauseOrFocusLossClearedOnResumeAskedOnce()
+	public void RemindersScheduledOnPauseOrFocusLossClearedOnResumeAskedOnce()
 	{
 		Game.ToMenu();
 		Assert.Empty(Notifications.Scheduled);

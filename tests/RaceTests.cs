@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The race jobs (14 to 20 and 24) and the rules they rest on, played through the game's own classes
+/// The race jobs and the rules they rest on, played through the game's own classes
 /// with frames and the host's input: tilt, hold, release and tap.
 /// </summary>
 public class RaceTests
