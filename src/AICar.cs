@@ -292,12 +292,12 @@ public class AICar : MonoBehaviour
             }
             else
             {
-                var collider = hit.collider.GetComponent<CarCollider>();
-                if (collider && collider.car.isPlayer)
+                var carCollider = hit.collider.GetComponent<CarCollider>();
+                if (carCollider && carCollider.car.isPlayer)
                 {
                     // Aims at the player's offset shifted by the ray length away from the player:
                     // minus 2 when the player is on the left, plus 2 when on the right.
-                    steerOffsetOverride = trackController.GetRacerData(collider.car.id).offsetFromPath + distance * avoidMult;
+                    steerOffsetOverride = trackController.GetRacerData(carCollider.car.id).offsetFromPath + distance * avoidMult;
                     return true;
                 }
             }
