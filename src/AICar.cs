@@ -371,9 +371,9 @@ public class AICar : MonoBehaviour
         var distanceFromPlayer = trackController.GetPointDistanceFromPlayer(car.id);
         // Point distance 5 or more clamps to 0.25 and 10 or more clamps to 0.5 before halving.
         // With modifier 1, a distance of 10 gives skill 0.75 and -10 gives 1.5.
-        float multiplyer = Mathf.Clamp(((float) distanceFromPlayer) / 5f, -1f, 0.5f) * 0.5f;
+        float multiplier = Mathf.Clamp(((float) distanceFromPlayer) / 5f, -1f, 0.5f) * 0.5f;
 
-        SetSkill(1f - multiplyer * aiSkillModifyFactor);
+        SetSkill(1f - multiplier * aiSkillModifyFactor);
     }
 
     private void CalcSteer()
@@ -452,10 +452,10 @@ public class AICar : MonoBehaviour
 
         // Stays 1 (next point) while the car is within one segment length of the current point,
         // then falls toward 0 (current point) as it drops back to two segment lengths.
-        float multiplyer = 1f - Mathf.Clamp01((carDistFromCurrentWayPoint - distanceBetweenWayPoints) / distanceBetweenWayPoints);
+        float multiplier = 1f - Mathf.Clamp01((carDistFromCurrentWayPoint - distanceBetweenWayPoints) / distanceBetweenWayPoints);
 
-        mainWayPoint.position = Vector3.Lerp(currentPathPoint.position, nextPathPoint.position, multiplyer);
-        mainWayPoint.rotation = Quaternion.Slerp(currentPathPoint.rotation, nextPathPoint.rotation, multiplyer);
+        mainWayPoint.position = Vector3.Lerp(currentPathPoint.position, nextPathPoint.position, multiplier);
+        mainWayPoint.rotation = Quaternion.Slerp(currentPathPoint.rotation, nextPathPoint.rotation, multiplier);
     }
 
     private void ChangeLane()
