@@ -13,9 +13,9 @@ public class AchievementDisplay : MonoBehaviour
 
 	public static AchievementDisplay Create(Achievement achievement)
 	{
-		AchievementDisplay d = CreationHelper.Spawn<AchievementDisplay>(prefabPath);
-		d.Init(achievement);
-		return d;
+		AchievementDisplay display = CreationHelper.Spawn<AchievementDisplay>(prefabPath);
+		display.Init(achievement);
+		return display;
 	}
 
 	private void Init(Achievement achievement)
