@@ -5,8 +5,8 @@ public class CarCollider : MonoBehaviour
 	public Car car;
 
 	BoxCollider col;
-	Vector3 scale;
-	Vector3 pos;
+	Vector3 size;
+	Vector3 center;
 
 	public float baseWidth;
 	public float deltaWidth = 0.4f;
@@ -16,8 +16,8 @@ public class CarCollider : MonoBehaviour
 	void Start()
 	{
 		col = GetComponent<BoxCollider>();
-		scale = col.size;
-		pos = col.center;
+		size = col.size;
+		center = col.center;
 	}
 
 	public void SetTiltAngle(float angle)
@@ -26,10 +26,10 @@ public class CarCollider : MonoBehaviour
 		// the centre shifts by -0.1.
 		float factor = Mathf.Clamp(angle / maxAngle, -1, 1);
 
-		scale.z = baseWidth + deltaWidth * Mathf.Abs(factor);
-		col.size = scale;
+		size.z = baseWidth + deltaWidth * Mathf.Abs(factor);
+		col.size = size;
 
-		pos.z = -deltaPos * factor;
-		col.center = pos;
+		center.z = -deltaPos * factor;
+		col.center = center;
 	}
 }
