@@ -43,8 +43,8 @@ public class ButtonShineAnimation : MonoBehaviour
 				currentTime = animTime;
 			}
 			
-			float current = 1.8f - (currentTime/animTime) * 1.8f - 0.4f;
-			mat.SetFloat("_Progress", current);
+			float progress = 1.8f - (currentTime/animTime) * 1.8f - 0.4f;
+			mat.SetFloat("_Progress", progress);
 		}
 		else
 		{
