@@ -140,9 +140,9 @@ public class CarDetailsPane : Pane {
 		if (carData.isOwned) {
 
 			bool needsLongDelay = false;
-			bool repairAvailable = carData.HasRepairDelay();
+			bool hasRepairDelay = carData.HasRepairDelay();
 
-			bool upgradeAvailable = carData.HasUpgradeDelay();
+			bool hasUpgradeDelay = carData.HasUpgradeDelay();
 
 			// A new car opens straight into showcase mode; it is marked not-new after one second,
 			// so a later refresh takes the normal path.
@@ -156,7 +156,7 @@ public class CarDetailsPane : Pane {
 			}
 
 			//time lock
-			if (repairAvailable) {
+			if (hasRepairDelay) {
 				lockDisplay.ShowTimeLock(
 					carData.RepairDelay,
 					carData.LongestUpgradeDelay
@@ -180,7 +180,7 @@ public class CarDetailsPane : Pane {
 				}
 	
 				// upgrades
-				if (upgradeAvailable) {
+				if (hasUpgradeDelay) {
 					lockDisplay.Hide();
 					// Hide runs first so the time lock is shown fresh, with a repair delay of
 					// zero.
