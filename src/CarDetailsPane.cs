@@ -79,10 +79,8 @@ public class CarDetailsPane : Pane {
 			specialOfferActive = true;
 
 			PromoPackData packData = dm.promoPackManager.CurrentPack;
-			int vipAmount = packData.vipAmount;
-			specialOfferVipDisplay.text = " + " + vipAmount.ToString();
-			int cashAmount = packData.cashAmount;
-			specialOfferGoldDisplay.text = " + " + cashAmount.ToString();
+			specialOfferVipDisplay.text = " + " + packData.vipAmount.ToString();
+			specialOfferGoldDisplay.text = " + " + packData.cashAmount.ToString();
 
 			CarData carData = dm.carDataManager.Find(packData.carId);
 			LoadCarDetails(carData);
