@@ -148,9 +148,7 @@ public class CarSounds : MonoBehaviour
 		if(collInfo.contacts.Length > 0)
 			d = 1 - Mathf.Abs(Vector3.Dot(collInfo.contacts[0].normal, collInfo.relativeVelocity.normalized));
 
-		float f = Mathf.Clamp01(v * d);
-
-		return f;
+		return Mathf.Clamp01(v * d);
 	}
 
 	void Paused()
