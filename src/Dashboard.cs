@@ -59,7 +59,7 @@ public class Dashboard : MonoBehaviour
     {
         // Display speed is in km/h; dividing by 1.609 gives mph. Without a drivetrain, debugSpeed
         // is shown.
-        int Speed = dt ? (isKMUnit ? dt.GetDisplaySpeed() : (int)(dt.GetDisplaySpeed() / 1.609f)) : debugSpeed;
+        int speed = dt ? (isKMUnit ? dt.GetDisplaySpeed() : (int)(dt.GetDisplaySpeed() / 1.609f)) : debugSpeed;
         veloFactor = dt ? dt.GetVeloFactor() : Mathf.Clamp01(debugVeloFactor);
 
         float throttle = 0f, steer = 0f;
@@ -81,7 +81,7 @@ public class Dashboard : MonoBehaviour
         targetRpmProgress = Mathf.Min(throttle, veloFactor + Random.Range(-0.2f, 0.2f) * steer + Random.Range(-0.1f, 0.1f));
 
         if (speedDisplay)
-            speedDisplay.text = Speed.ToString();
+            speedDisplay.text = speed.ToString();
         if (gearDisplay)
             gearDisplay.text = Mathf.Clamp(Mathf.CeilToInt(veloFactor * 5f), 1, 5).ToString();
         if (distanceDisplay)
