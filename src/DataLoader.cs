@@ -210,9 +210,9 @@ public class DataLoader : MonoBehaviour
           break;
         case RaceType.Checkpoints:
           mapData.goal.type = GoalType.Checkpoints;
-          string ctam = mapRow ["checkpoint_trophy_amount"];
+          string checkpointTrophyAmount = mapRow ["checkpoint_trophy_amount"];
           // A blank or "-" checkpoint amount gives three zero goal values.
-          trophyValues = string.IsNullOrEmpty(ctam) || ctam == "-" ? new int[3] : Helper.ParseStringToIntArray (ctam, ';');
+          trophyValues = string.IsNullOrEmpty(checkpointTrophyAmount) || checkpointTrophyAmount == "-" ? new int[3] : Helper.ParseStringToIntArray (checkpointTrophyAmount, ';');
           break;
       }
 
@@ -243,12 +243,12 @@ public class DataLoader : MonoBehaviour
       aiData.skillModifier = mapRow["ai_skill_modifier"].ToFloat();
       aiData.nitroFactor = mapRow["ai_nitro_factor"].ToFloat();
 
-      string cp = mapRow["checkpoint_set"];
-      if(cp == "-"){
+      string checkpointSetName = mapRow["checkpoint_set"];
+      if(checkpointSetName == "-"){
         // "-" in the sheet means no checkpoint set, stored as an empty prefab name.
-        cp = string.Empty;
+        checkpointSetName = string.Empty;
       }
-      mapData.checkpointsPrefabName = cp;
+      mapData.checkpointsPrefabName = checkpointSetName;
 
       //Check for checkpoints
       if (mapData.raceType == RaceType.Checkpoints) {
