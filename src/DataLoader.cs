@@ -478,23 +478,23 @@ public class DataLoader : MonoBehaviour
         extraVars.wheelRotationMax = row ["wheel_max_angle"].ToFloat ();
         extraVars.wheelRotationMaxTime = row["zt_wheel_time_rotation"].ToFloat();
         //FPP
-        var fppRow = new ExtraVehicleVars.CameraVars ();
-        fppRow.rotationTime = row ["fpp_time"].ToFloat ();
-        fppRow.maxRotationAngle = row["fpp_cam_max_angle"].ToFloat();
-        fppRow.brakingDelay =row["fpp_braking_time_camera"].ToFloat();
-        fppRow.brakingMove = row ["fpp_braking_camera_move"].ToFloat ();
-        fppRow.brakingTime = row ["fpp_braking_time"].ToFloat ();
-        fppRow.brakingReturnTime = row ["fpp_braking_camera_return"].ToFloat ();
-        extraVars.fppCameraVars = fppRow;
+        var fppCameraVars = new ExtraVehicleVars.CameraVars ();
+        fppCameraVars.rotationTime = row ["fpp_time"].ToFloat ();
+        fppCameraVars.maxRotationAngle = row["fpp_cam_max_angle"].ToFloat();
+        fppCameraVars.brakingDelay =row["fpp_braking_time_camera"].ToFloat();
+        fppCameraVars.brakingMove = row ["fpp_braking_camera_move"].ToFloat ();
+        fppCameraVars.brakingTime = row ["fpp_braking_time"].ToFloat ();
+        fppCameraVars.brakingReturnTime = row ["fpp_braking_camera_return"].ToFloat ();
+        extraVars.fppCameraVars = fppCameraVars;
         //TPP
-        var tppRow = new ExtraVehicleVars.CameraVars ();
-        tppRow.rotationTime = row ["tpp_time"].ToFloat ();
-        tppRow.maxRotationAngle = row["tpp_cam_max_angle"].ToFloat();
-        tppRow.brakingDelay =row["tpp_braking_time_camera"].ToFloat();
-        tppRow.brakingMove = row ["tpp_braking_camera_move"].ToFloat ();
-        tppRow.brakingTime = row ["tpp_braking_time"].ToFloat ();
-        tppRow.brakingReturnTime = row ["tpp_braking_camera_return"].ToFloat ();
-        extraVars.tppCameraVars = tppRow;
+        var tppCameraVars = new ExtraVehicleVars.CameraVars ();
+        tppCameraVars.rotationTime = row ["tpp_time"].ToFloat ();
+        tppCameraVars.maxRotationAngle = row["tpp_cam_max_angle"].ToFloat();
+        tppCameraVars.brakingDelay =row["tpp_braking_time_camera"].ToFloat();
+        tppCameraVars.brakingMove = row ["tpp_braking_camera_move"].ToFloat ();
+        tppCameraVars.brakingTime = row ["tpp_braking_time"].ToFloat ();
+        tppCameraVars.brakingReturnTime = row ["tpp_braking_camera_return"].ToFloat ();
+        extraVars.tppCameraVars = tppCameraVars;
         var car = Data.carDataManager.Find (carId);
         if (car) {
           car.extraVars = extraVars;
