@@ -365,8 +365,7 @@ public class DataLoader : MonoBehaviour
     if (!Data.shopDataManager) {
       GameObject go = new GameObject ("ShopDataManager");
       go.transform.parent = this.Data.transform;
-      ShopDataManager shopDataManager = go.AddComponent<ShopDataManager> ();
-      this.Data.shopDataManager = shopDataManager;
+      this.Data.shopDataManager = go.AddComponent<ShopDataManager> ();
     }
 
     Data.shopDataManager.shopItems = shopItems.ToArray ();
@@ -524,8 +523,7 @@ public class DataLoader : MonoBehaviour
 
   TSVData GetRawData (string fileName)
   {
-    var data = TSVManager.Instance.LoadTSV (fileName);
-    return data;
+    return TSVManager.Instance.LoadTSV (fileName);
   }
 
   void LoadProperty (FloatDataProperty property, string propertyName, TSVData.Row row)
