@@ -336,25 +336,25 @@ public class Drivetrain : MonoBehaviour
 
     private void LimitVelocity()
     {
-        float speedLerp = currentSpeedLimit;
+        float effectiveSpeedLimit = currentSpeedLimit;
 
         if (isDrifting)
         {
             // The limit shrinks with steering. At full steer and a reduction factor of 0.2 it is
             // 80% of the limit, or 90% with nitro on.
-            speedLerp *= 1f - Mathf.Abs(input.steer) * driftSpeedReductionFactor + (nitro.on ? 0.1f : 0);
+            effectiveSpeedLimit *= 1f - Mathf.Abs(input.steer) * driftSpeedReductionFactor + (nitro.on ? 0.1f : 0);
         }
         else
         {
-            speedLerp *= 1f - Mathf.Abs(input.steer) * 0.2f + (nitro.on ? 0.1f : 0);
+            effectiveSpeedLimit *= 1f - Mathf.Abs(input.steer) * 0.2f + (nitro.on ? 0.1f : 0);
         }
 
-        if (velo > speedLerp)
+        if (velo > effectiveSpeedLimit)
         {
             // Eases speed back toward the limit rather than clamping it, closing the gap by about
             // a dt fraction each step. At 60 fps with velo 33 and a limit of 30, the factor is 1 +
             // (30/33 - 1)/60 ≈ 0.9985.
-            rb.velocity *= 1f + (speedLerp / velo - 1f) * Time.deltaTime;
+            rb.velocity *= 1f + (effectiveSpeedLimit / velo - 1f) * Time.deltaTime;
         }
         else if (velo < -reverseSpeedLimit)
         {
@@ -1003,9 +1003,9 @@ public class Drivetrain : MonoBehaviour
     {
         // Skid intensity reaches its maximum once the velocity is 10 or more degrees off the car's
         // heading.
-        float angle = Mathf.Clamp01(Vector3.Angle(rb.velocity, tf.forward) / 10);
-        wheels.SetSkidIntensity(angle);
-        sounds.SetSkidVolume(velo > 1 && !forcedStop ? angle : 0);
+        float skidIntensity = Mathf.Clamp01(Vector3.Angle(rb.velocity, tf.forward) / 10);
+        wheels.SetSkidIntensity(skidIntensity);
+        sounds.SetSkidVolume(velo > 1 && !forcedStop ? skidIntensity : 0);
         CalcSteeringWheelRotation();
         UpdateSteeringWheelLook();
     }
