@@ -660,9 +660,8 @@ public class Drivetrain : MonoBehaviour
     {
         //accel based on current speed;
         float ratio = 1 - Mathf.Abs(velocity.z) / reverseSpeedLimit;
-        float torque = reversePower * ratio;
 
-        return torque;
+        return reversePower * ratio;
     }
 
     private float GetLowAcceleration()
