@@ -150,10 +150,10 @@ public class FirstPersonCamera : MonoBehaviour
     {
         // Speed as a fraction of speedLimit, clamped to 0..1 and shaped by the curve; for example,
         // half speed with a curve value of 0.4 gives a maximum yaw of 3 * 0.4 = 1.2 degrees.
-        float result = _TurnRotation.Evaluate(Mathf.Clamp01(dt.velo / dt.speedLimit));
+        float speedCurveValue = _TurnRotation.Evaluate(Mathf.Clamp01(dt.velo / dt.speedLimit));
 
-        float fAngle = maxAngle * result;
-        tf.SetLocalEulerY(turn * fAngle);
+        float maxYaw = maxAngle * speedCurveValue;
+        tf.SetLocalEulerY(turn * maxYaw);
     }
 
     public void Toggle(bool active)
