@@ -362,8 +362,8 @@ public class FollowCamera : MonoBehaviour
     void CalcSteerRotation()
     {
         targetRollRotation = input.steer * rollMaxRotation;
-        float desiredRotationChange = rollRotationSpeed * Time.deltaTime;
-        float rotationChange = Mathf.Clamp(targetRollRotation - currentRollRotation, -desiredRotationChange, desiredRotationChange);
+        float maxRotationThisFrame = rollRotationSpeed * Time.deltaTime;
+        float rotationChange = Mathf.Clamp(targetRollRotation - currentRollRotation, -maxRotationThisFrame, maxRotationThisFrame);
         currentRollRotation += rotationChange;
 
         if (currentRollRotation > rollMaxRotation)
