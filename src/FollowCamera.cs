@@ -224,7 +224,7 @@ public class FollowCamera : MonoBehaviour
             else if (input.throttle > 0.8f)
             {
                 // Speed is mapped to 0..1 against a cap of 20.
-                float proximity = Mathf.Clamp(currentVeloMag, 0, maxVeloMag) / maxVeloMag;
+                float targetSpeedFactor = Mathf.Clamp(currentVeloMag, 0, maxVeloMag) / maxVeloMag;
                 float lerpSpeed = Time.deltaTime;
 
                 // Nitro makes camera more far away, nice dynamic touch, IMO
@@ -239,20 +239,20 @@ public class FollowCamera : MonoBehaviour
                     if (nitroBoostTime > 0)
                     {
                         if (nitroBoostTime > 1)
-                            proximity += 0.5f;
+                            targetSpeedFactor += 0.5f;
                         else
-                            proximity -= 0.25f;
+                            targetSpeedFactor -= 0.25f;
                         nitroBoostTime -= Time.deltaTime;
                     }
 
-                    proximity += 0.5f;
+                    targetSpeedFactor += 0.5f;
                     lerpSpeed *= 2;
                 }
 
                 // Turning reverses effect, so camera came to player out-of-turn and gets more closer to car in it.
-                proximity -= ((Mathf.Clamp(Mathf.Abs(input.steer), 0.5f, 1f)) - 0.5f) * 2;
-                proximity *= proximity;
-                speedFactor = Mathf.Lerp(speedFactor, proximity, lerpSpeed);
+                targetSpeedFactor -= ((Mathf.Clamp(Mathf.Abs(input.steer), 0.5f, 1f)) - 0.5f) * 2;
+                targetSpeedFactor *= targetSpeedFactor;
+                speedFactor = Mathf.Lerp(speedFactor, targetSpeedFactor, lerpSpeed);
             }
             else
             {
