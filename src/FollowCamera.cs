@@ -105,7 +105,7 @@ public class FollowCamera : MonoBehaviour
         camTransform.gameObject.SetActive(true);
 
         ampColor = camTransform.GetComponent<AmplifyColorEffect>();
-        cam = camTransform.GetComponent<GenericCamera>() as ICamera;
+        cam = camTransform.GetComponent<GenericCamera>();
         if (cam == null)
             cam = camTransform.GetComponent<CompositeCamera>();
     }
