@@ -177,9 +177,9 @@ public class GameController : MonoBehaviour, IEscapeBackable
                 cars[i] = CreateCar(raceData.racers[i], i, i == 0);
         }
 
-        PlayerCarResetWatcher compReset = GetComponentInChildren<PlayerCarResetWatcher>();
-        if(compReset)
-            compReset.Init(cars[0]);
+        PlayerCarResetWatcher resetWatcher = GetComponentInChildren<PlayerCarResetWatcher>();
+        if(resetWatcher)
+            resetWatcher.Init(cars[0]);
     }
 
     Car CreateCar(RacePlayerData racerData, int id, bool isPlayer)
