@@ -187,7 +187,7 @@ public class Loader : MonoBehaviour, IEscapeBackable
         PrivacyPolicy.onClosed -= PrivacyPolicyClosed;
     }
 
-	void PrivacyPolicyClosed (bool obj)
+	void PrivacyPolicyClosed (bool accepted)
 	{
 		privacyPolicyClosed = true;
 	}
