@@ -154,8 +154,8 @@ public class Notifications : NotificationsBase<Notifications> {
         // 7 = 5.
         int daysToAdd = ((int) dayOfWeek - (int) date.DayOfWeek + 7) % 7;
 
-        DateTime retDate = date.AddDays (daysToAdd);
-        return new DateTime (retDate.Year, retDate.Month, retDate.Day, hour, 0, 0, 0, retDate.Kind);
+        DateTime targetDay = date.AddDays (daysToAdd);
+        return new DateTime (targetDay.Year, targetDay.Month, targetDay.Day, hour, 0, 0, 0, targetDay.Kind);
     }
 
     void OnPause(){
