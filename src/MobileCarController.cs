@@ -57,10 +57,10 @@ public class MobileCarController : CarController
 
 	public override string GetDebugString()
 	{
-		string str = gyro.rawX.ToString ("f2");
-		str += "\n";
-		str += gyro.currentInput.ToString ("f2");
+		string debugText = gyro.rawX.ToString ("f2");
+		debugText += "\n";
+		debugText += gyro.currentInput.ToString ("f2");
 
-		return str;
+		return debugText;
 	}
 }
