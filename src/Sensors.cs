@@ -34,7 +34,7 @@ public class Sensors : MonoBehaviour {
 		groundHitMask = (1 << LayerMask.NameToLayer("Track"));
 		wallHitMask = (1 << LayerMask.NameToLayer("TrackWalls"));
 		
-	    rb = ((Rigidbody)rigidbody);
+	    rb = rigidbody;
 		tf = transform;
 		dt = ((Drivetrain)GetComponent(typeof(Drivetrain)));
 		car = (Car)GetComponent(typeof(Car));
