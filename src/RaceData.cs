@@ -66,17 +66,17 @@ public class RaceData
     public void RandomRacers()
     {
         List<string> names = new List<string>(aiNames);
-        List<RacePlayerData> list = new List<RacePlayerData> { racers[0] };
+        List<RacePlayerData> racerList = new List<RacePlayerData> { racers[0] };
 
         foreach (MapAICarData aiCar in map.mapAIData.aiCars)
         {
             CarData car = DataManager.Instance.carDataManager.Find(aiCar.carId);
             int nameIndex = Random.Range(0, names.Count);
-            list.Add(new RacePlayerData(names[nameIndex], CreateParams(car, aiCar.upgradeLevels)));
+            racerList.Add(new RacePlayerData(names[nameIndex], CreateParams(car, aiCar.upgradeLevels)));
             names.RemoveAt(nameIndex);
         }
 
-        racers = list.ToArray();
+        racers = racerList.ToArray();
         racerResults = new RaceResult[racers.Length];
     }
 
