@@ -104,14 +104,14 @@ public class SessionInfo {
     private static Dictionary<string, int> timesFailedIAPs = new Dictionary<string, int>();
 
     public static int GetIAPFailedTimes(string id){
-        int triedTimes;
+        int failedTimes;
 
         // Unknown product ids report zero failures.
-        if (!timesFailedIAPs.TryGetValue (id, out triedTimes)) {
-            triedTimes = 0;
+        if (!timesFailedIAPs.TryGetValue (id, out failedTimes)) {
+            failedTimes = 0;
         }
 
-        return triedTimes;
+        return failedTimes;
     }
 
     public static void AddIAPFailedTime(string id) {
