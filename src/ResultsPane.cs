@@ -186,8 +186,7 @@ public class ResultsPane : Pane
         // Subscribed before the check so an ad that closes at once still reaches AfterAd.
         AdManager.InterstitialClosed += AfterAd;
 
-        bool cameBack = AdManager.Instance.CameBackFromGame();
-        if (cameBack)
+        if (AdManager.Instance.CameBackFromGame())
         {
             // Waits for the ad to close; the loading object stays visible until then.
             loadingObject.SetActive(true);
