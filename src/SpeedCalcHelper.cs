@@ -20,7 +20,7 @@ public static class SpeedCalcHelper
 		int indexRight = factorTable.Length;
 		for (int index = 0; index < factorTable.Length / 2; ++index)
 		{
-			if ((double) factorTable[index * 2] > (double) inputVal)
+			if (factorTable[index * 2] > inputVal)
 			{
 				indexRight = index * 2;
 				break;
