@@ -147,6 +147,6 @@ public class Wheels : MonoBehaviour {
         }
         // Wheels never grounded add zero vectors. These change only the length, which normalizing
         // removes.
-        return (normal / (float)allWheels.Length).normalized;
+        return (normal / allWheels.Length).normalized;
     }
 }
