@@ -349,12 +349,12 @@ public class TrackController : MonoBehaviour
             RacerData racerData = racerDatas[i];
 
             Vector3 position = racerData.transform.position;
-            int num = racerData.pointIndex;
+            int pointIndex = racerData.pointIndex;
 
-            float nextSqrDist = (points[num].position - position).sqrMagnitude;
-            int prevPointNum = num > 0 ? num - 1 : pointCount - 1;
+            float nextSqrDist = (points[pointIndex].position - position).sqrMagnitude;
+            int prevPointNum = pointIndex > 0 ? pointIndex - 1 : pointCount - 1;
             float prevSqrDist = (points[prevPointNum].position - position).sqrMagnitude;
-            int nextPointNum = (num < pointCount - 1) ? num + 1 : 0;
+            int nextPointNum = (pointIndex < pointCount - 1) ? pointIndex + 1 : 0;
             float nextNextSqrDist = (points[nextPointNum].position - position).sqrMagnitude;
 
             // A racer's point index is the point it is heading to; it moves one step only when the
@@ -375,16 +375,16 @@ public class TrackController : MonoBehaviour
                     ResetPlayerWrongWayStatus();
                 }
 
-                if (num < pointCount - 1)
+                if (pointIndex < pointCount - 1)
                 {
-                    num++;
+                    pointIndex++;
                 }
                 else
                 {
-                    num = 0;
+                    pointIndex = 0;
                     LapFinished(i, racerData);
                 }
-                racerData.pointIndex = num;
+                racerData.pointIndex = pointIndex;
             }
             else if (isPrevPoint)
             {
@@ -393,18 +393,18 @@ public class TrackController : MonoBehaviour
                     AddPlayerWrongWayPoint();
                 }
 
-                if (num > 0)
+                if (pointIndex > 0)
                 {
-                    num--;
+                    pointIndex--;
                 }
                 else
                 {
-                    num = pointCount - 1;
+                    pointIndex = pointCount - 1;
                     // Driving back over the start line lowers the lap; the CurrentLap setter stops
                     // it from going below one lap under the highest lap reached.
                     racerData.CurrentLap--;
                 }
-                racerData.pointIndex = num;
+                racerData.pointIndex = pointIndex;
             }
 
             // Lap-independent progress index. Example: lap 2, point 7, 40 points gives 87.
@@ -423,12 +423,12 @@ public class TrackController : MonoBehaviour
             for (int i = 0; i < racerCount; i++)
             {
                 RacerData racerData = racerDatas[i];
-                int num = racerData.pointIndex;
+                int pointIndex = racerData.pointIndex;
                 Vector3 position = racerData.transform.position;
 
                 // Ties on progress index are broken by squared distance to the point after the
                 // target point, so the racer closer to it ranks ahead.
-                int nextPointNum = (num < pointCount - 1) ? num + 1 : 0;
+                int nextPointNum = (pointIndex < pointCount - 1) ? pointIndex + 1 : 0;
                 float nextSqrDist = (points[nextPointNum].position - position).sqrMagnitude;
 
                 positionResolveDatas[i].distance = nextSqrDist;
@@ -474,25 +474,25 @@ public class TrackController : MonoBehaviour
     /// </summary>
     private void CalcDistanceFromPath(RacerData racerData)
     {
-        int num = racerData.pointIndex;
+        int pointIndex = racerData.pointIndex;
         Vector3 position = racerData.transform.position;
 
-        int prevPointNum = num > 0 ? num - 1 : pointCount - 1;
+        int prevPointNum = pointIndex > 0 ? pointIndex - 1 : pointCount - 1;
         float prevSqrDist = (points[prevPointNum].position - position).sqrMagnitude;
-        int nextPointNum = (num < pointCount - 1) ? num + 1 : 0;
+        int nextPointNum = (pointIndex < pointCount - 1) ? pointIndex + 1 : 0;
         float nextSqrDist = (points[nextPointNum].position - position).sqrMagnitude;
 
         bool isMoving2Points = nextSqrDist < prevSqrDist;
         Transform p1, p2;
         if (isMoving2Points)
         {
-            p1 = points[num];
+            p1 = points[pointIndex];
             p2 = points[nextPointNum];
         }
         else
         {
             p1 = points[prevPointNum];
-            p2 = points[num];
+            p2 = points[pointIndex];
         }
         Vector2 point1pos = new Vector2(p1.position.x, p1.position.z);
         Vector2 point2pos = new Vector2(p2.position.x, p2.position.z);
@@ -596,15 +596,15 @@ public class TrackController : MonoBehaviour
 
     public int FinishedRacerCount()
     {
-        int num = 0;
+        int finishedCount = 0;
         for (int i = 0; i < racerCount; i++)
         {
             if (racerDatas[i].finished)
             {
-                num++;
+                finishedCount++;
             }
         }
-        return num;
+        return finishedCount;
     }
 
     public void EstimateCompletionTimeForRacer(int racerID)
