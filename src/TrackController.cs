@@ -639,8 +639,8 @@ public class TrackController : MonoBehaviour
 				
                 float estimatedTimePerLap = estimatedTrackLength / trackMeterPerSec;
 				
-                float rTime = estimatedTimePerLap * lapCount;
-                racerData.SetTotalTime(rTime);
+                float estimatedTime = estimatedTimePerLap * lapCount;
+                racerData.SetTotalTime(estimatedTime);
             }
         }
     }
@@ -658,13 +658,13 @@ public class TrackController : MonoBehaviour
     public virtual Transform GetNearestPoint(Vector3 position)
     {
         Transform point = points[0];
-        float lengthPoint = float.MaxValue;
+        float nearestDistance = float.MaxValue;
         foreach (Transform thisPoint in points)
         {
             float distance = Vector3.SqrMagnitude(position - thisPoint.position);
-            if (distance < lengthPoint)
+            if (distance < nearestDistance)
             {
-                lengthPoint = distance;
+                nearestDistance = distance;
                 point = thisPoint;
             }
         }
@@ -686,14 +686,14 @@ public class TrackController : MonoBehaviour
 
     public int GetNearestPointIndex(Vector3 position)
     {
-        float lengthPoint = float.MaxValue;
+        float nearestDistance = float.MaxValue;
         int index = 0;
         for (int i = 0; i < points.Length; i++)
         {
             float distance = Vector3.SqrMagnitude(position - points[i].position);
-            if (distance < lengthPoint)
+            if (distance < nearestDistance)
             {
-                lengthPoint = distance;
+                nearestDistance = distance;
                 index = i;
             }
         }
