@@ -834,27 +834,27 @@ public class TrackController : MonoBehaviour
     }
 
     //Calculate Racer lap time and best of his results
-    private void CalcLapTime(RacerData progress, bool isPlayer)
+    private void CalcLapTime(RacerData racerData, bool isPlayer)
     {
         // The first lap is measured from lastLapTime's starting value. A lap counts as best when
         // no earlier lap was faster.
-        if (progress.CurrentLap >= 0 && progress.CurrentLap < lapCount)
+        if (racerData.CurrentLap >= 0 && racerData.CurrentLap < lapCount)
         {
-            float lapTime = Timer.time - progress.lastLapTime;
-            progress.lapTimes[progress.CurrentLap] = lapTime;
+            float lapTime = Timer.time - racerData.lastLapTime;
+            racerData.lapTimes[racerData.CurrentLap] = lapTime;
 
-            progress.lastLapTime = Timer.time;
+            racerData.lastLapTime = Timer.time;
             bool isBestLap = true;
-            for (int i = 0; i < progress.CurrentLap && isBestLap; i++)
+            for (int i = 0; i < racerData.CurrentLap && isBestLap; i++)
             {
-                if (progress.lapTimes[i] < lapTime)
+                if (racerData.lapTimes[i] < lapTime)
                 {
                     isBestLap = false;
                 }
             }
             if (isBestLap)
             {
-                progress.bestLapTime = lapTime;
+                racerData.bestLapTime = lapTime;
                 if (isPlayer)
                 {
                     UpdateBestLapTimeDisplayForPlayer(lapTime);
