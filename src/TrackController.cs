@@ -432,7 +432,7 @@ public class TrackController : MonoBehaviour
                 float nextSqrDist = (points[nextPointNum].position - position).sqrMagnitude;
 
                 positionResolveDatas[i].distance = nextSqrDist;
-                positionResolveDatas[i].position = i;
+                positionResolveDatas[i].racerIndex = i;
                 positionResolveDatas[i].point = racerData.totalPointIndex;
             }
 
@@ -441,7 +441,7 @@ public class TrackController : MonoBehaviour
             for (int i = 0; i < positionResolveDatas.Length; i++)
             {
                 // Position 0 is the leader, because the sort puts larger progress first.
-                racerDatas[positionResolveDatas[i].position].currentPosition = i;
+                racerDatas[positionResolveDatas[i].racerIndex].currentPosition = i;
             }
         }
 	}
@@ -1029,7 +1029,7 @@ public class TrackController : MonoBehaviour
 
     private class PositionResolverData : IComparable<PositionResolverData>
     {
-        public int position;
+        public int racerIndex;
         public int point;
         public float distance;
 
@@ -1049,7 +1049,7 @@ public class TrackController : MonoBehaviour
 
         public override string ToString()
         {
-            return string.Format("[{0}] {1} | {2}", position, point, distance);
+            return string.Format("[{0}] {1} | {2}", racerIndex, point, distance);
         }
     }
 }
