@@ -37,7 +37,7 @@ public class TrackPaths : MonoBehaviour
         else
         {
             TrackPathVariantPart[] pathParts = variant.pathParts;
-            List<int> unTouchedBits = Helper.GetOrderedIntList(0, paths.Length);
+            List<int> untouchedPathIndices = Helper.GetOrderedIntList(0, paths.Length);
 
             List<Transform> mainPointList = new List<Transform>();
             for (int i = 0; i < pathParts.Length; i++)
@@ -63,13 +63,13 @@ public class TrackPaths : MonoBehaviour
                 mainPointList.AddRange(partPoints);
 
                 paths[pathIndex].Toggle(true);
-                unTouchedBits.Remove(pathIndex);
+                untouchedPathIndices.Remove(pathIndex);
             }
 
             List<Transform> otherPointList = new List<Transform>();
-            for (int i = 0; i < unTouchedBits.Count; i++)
+            for (int i = 0; i < untouchedPathIndices.Count; i++)
             {
-                TrackPath path = paths[unTouchedBits[i]];
+                TrackPath path = paths[untouchedPathIndices[i]];
                 path.Toggle(false);
                 otherPointList.AddRange(path.GetPoints());
             }
