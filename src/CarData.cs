@@ -296,7 +296,7 @@ public class CarData : MonoBehaviour
         Save(true);
     }
 
-    public void CycledecalsColorForward()
+    public void CycleDecalsColorForward()
     {
         decalColorIndex = (decalColorIndex + 1) % Mathf.Max(1, decalColors.Length);
         Save(true);

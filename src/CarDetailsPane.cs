@@ -416,7 +416,7 @@ public class CarDetailsPane : Pane {
 	}
 
 	public void CycleDecalColor() {
-		carData.CycledecalsColorForward();
+		carData.CycleDecalsColorForward();
 		carShowcase.SetDecalColor(carData.CurrentPlayerDecalColor);
 	}
 

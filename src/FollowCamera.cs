@@ -53,7 +53,7 @@ public class FollowCamera : MonoBehaviour
     float nitroBoostTime;
 
     bool gearEmulationEnabled;
-    float[] gearChangeTresholds;
+    float[] gearChangeThresholds;
     int currentGear;
     float gearChangeProgress;
 
@@ -134,7 +134,7 @@ public class FollowCamera : MonoBehaviour
         float vMax = targetDt.speedLimit;
         // Emulated gear bands: below 0.7, 0.7 to 0.9, and above 0.9 of speedLimit; MaxValue keeps
         // the top index from ever being passed.
-        gearChangeTresholds = new float[] { 0, 0.7f * vMax, 0.9f * vMax, float.MaxValue };
+        gearChangeThresholds = new float[] { 0, 0.7f * vMax, 0.9f * vMax, float.MaxValue };
         RefreshCurrentGear();
         currentUp = target.up;
 
@@ -264,12 +264,12 @@ public class FollowCamera : MonoBehaviour
             {
                 // currentGear indexes the threshold to go up; going down compares against the
                 // threshold two below, which gives hysteresis between the bands.
-                if (currentVeloMag > gearChangeTresholds[currentGear])
+                if (currentVeloMag > gearChangeThresholds[currentGear])
                 {
                     currentGear++;
                     gearChangeProgress = 0;
                 }
-                else if (currentGear > 1 && currentVeloMag < gearChangeTresholds[currentGear - 2])
+                else if (currentGear > 1 && currentVeloMag < gearChangeThresholds[currentGear - 2])
                 {
                     currentGear--;
                 }
@@ -456,9 +456,9 @@ public class FollowCamera : MonoBehaviour
         int gearIndex = 0;
         float carVelo = targetDt.velo;
         // Index of the first threshold above the current speed; reverse speed gives 0.
-        for (; gearIndex < gearChangeTresholds.Length; gearIndex++)
+        for (; gearIndex < gearChangeThresholds.Length; gearIndex++)
         {
-            if (carVelo < gearChangeTresholds[gearIndex])
+            if (carVelo < gearChangeThresholds[gearIndex])
                 break;
         }
         currentGear = gearIndex;

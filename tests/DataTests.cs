@@ -253,7 +253,7 @@ public class DataTests
 		Assert.Equal(first, rookie.CurrentPlayerMenuColor);
 		rookie.CycleColorForward();
 		rookie.CycleDecalsForward();
-		rookie.CycledecalsColorForward();
+		rookie.CycleDecalsColorForward();
 		Color second = rookie.CurrentPlayerMenuColor;
 		Assert.NotEqual(first, second);
 
