@@ -371,7 +371,7 @@ public class AICar : MonoBehaviour
         var distanceFromPlayer = trackController.GetPointDistanceFromPlayer(car.id);
         // Point distance 5 or more clamps to 0.25 and 10 or more clamps to 0.5 before halving.
         // With modifier 1, a distance of 10 gives skill 0.75 and -10 gives 1.5.
-        float multiplier = Mathf.Clamp(((float) distanceFromPlayer) / 5f, -1f, 0.5f) * 0.5f;
+        float multiplier = Mathf.Clamp(distanceFromPlayer / 5f, -1f, 0.5f) * 0.5f;
 
         SetSkill(1f - multiplier * aiSkillModifyFactor);
     }

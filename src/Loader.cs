@@ -15,7 +15,7 @@ public class Loader : MonoBehaviour, IEscapeBackable
 	public PrivacyPolicy privacyPolicy;
 	bool privacyPolicyClosed = false;
 
-	public static bool IsVisible{get{return (bool)instance && !instance.isHiding;}}
+	public static bool IsVisible{get{return instance && !instance.isHiding;}}
 	public PermissionCheckManager permissionCheckManager;
 
     private bool isWaitingForInterstitial;

@@ -23,8 +23,8 @@ public class Nitro : MonoBehaviour
     /// <summary>
     /// With 250 ticks per tank of 5 s, 375 ticks left gives 7.5 s.
     /// </summary>
-    public float TimeLeft { get { return ((float)ticks / (float)ticksPerTank) * timePerTank; } }
-    public float FillPercent { get { return ((float)ticks / (float)maxTicks); } } // between 0 and 1
+    public float TimeLeft { get { return ((float)ticks / ticksPerTank) * timePerTank; } }
+    public float FillPercent { get { return ((float)ticks / maxTicks); } } // between 0 and 1
 
     void Awake()
     {
