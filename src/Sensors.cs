@@ -36,8 +36,8 @@ public class Sensors : MonoBehaviour {
 		
 	    rb = rigidbody;
 		tf = transform;
-		dt = ((Drivetrain)GetComponent(typeof(Drivetrain)));
-		car = (Car)GetComponent(typeof(Car));
+		dt = GetComponent<Drivetrain>();
+		car = GetComponent<Car>();
 		
 		// Height from axis to bottom point in world units. Only the x scale is used, so this
 		// relies on uniform scaling.
